@@ -1,0 +1,61 @@
+#nullable enable
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace LtmVew
+{
+    public partial class FrmMain
+    {
+        /// <summary>
+        /// Rebuilds the board from DisplayConfigManager.Current: screen mode, layout, tiles,
+        /// images and the context menu, then a full Redat.
+        /// </summary>
+        public void Rfrsh()
+        {
+            config = DisplayConfigManager.Current;
+            SetScreenMode();
+            SetRctArea();
+            InitDisplayControls();
+            SetImgs();
+            int theme = config.Themes;
+            int rot = config.Rotate ? 1 : 0;
+            ContextMenuStrip = ClsMnu.Build(this);
+            for (int i = 0; i < 11; i++)
+            {
+                Scrl[i].Bounds = rcts[rot, i];
+                Scrl[i].Tag = i;
+                Scrl[i].Padding = ParsePad(config.Areas[i].PAD[theme, rot]);
+                Scrl[i].ShowPad = config.ShowPad;
+                Scrl[i].ShowRct = config.ShowRct;
+                Scrl[i].Rotate = config.Rotate ? 270 : 0;
+                Scrl[i].ScrollSpeed = 1;
+                Scrl[i].MouseClick += ScrlMouseClick;
+                Scrl[i].MouseUp += ScrlMouseUp;
+                Scrl[i].MouseLeave += ScrlMouseLeave;
+                Scrl[i].ContextMenuStrip = ContextMenuStrip;
+            }
+            Redat(true);
+            Invalidate();
+        }
+
+        /// <summary>The given percent of a tile's rectangle in the current layout.</summary>
+        Rectangle Prc(int area, int percent)
+        {
+            Rectangle r = rcts[config.Rotate ? 1 : 0, area];
+            return new Rectangle(r.X, r.Y, r.Width * percent / 100, r.Height * percent / 100);
+        }
+
+        /// <summary>Paints each tile's background colour, then its image stretched over it.</summary>
+        void bj(object? sender, PaintEventArgs e)
+        {
+            int rot = config.Rotate ? 1 : 0;
+            for (int i = 0; i < 11; i++)
+            {
+                using (var brush = new SolidBrush(GetColArea(i, "B")))
+                    e.Graphics.FillRectangle(brush, rcts[rot, i]);
+                if (images[i] != null)
+                    e.Graphics.DrawImage(images[i], rcts[rot, i]);
+            }
+        }
+    }
+}
