@@ -29,7 +29,7 @@ public static class ClsLicense
     {
         int limit;
         DateTime installDate = EnsureInstallDate(out limit);
-        return (DateTime.Now - installDate).TotalDays > limit;
+        return (DateTime.Now - installDate).TotalDays > Math.Max(limit, GetTrialLimit());
     }
 
     public static DateTime EnsureInstallDate(out int trialLimit)
@@ -74,6 +74,8 @@ public static class ClsLicense
         string content = string.Format("{0:yyyy-MM-dd}|{1}", installDate, trialLimit);
         foreach (string path in InstallPaths)
         {
+            // The licence and the trial extension keep their own files.
+            if (path == licenseFile || Path.GetFileName(path) == "trial_limit.dat") continue;
             try
             {
                 File.WriteAllText(path, content);
