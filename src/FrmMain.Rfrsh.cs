@@ -20,6 +20,8 @@ namespace LtmVew
             int theme = config.Themes;
             int rot = config.Rotate ? 1 : 0;
             ContextMenuStrip = ClsMnu.Build(this);
+            ContextMenuStrip.Opened += (s, e) => _menuOpen = true;
+            ContextMenuStrip.Closed += (s, e) => _menuOpen = false;
             for (int i = 0; i < 11; i++)
             {
                 Scrl[i].Bounds = rcts[rot, i];
@@ -32,6 +34,9 @@ namespace LtmVew
                 Scrl[i].MouseClick += ScrlMouseClick;
                 Scrl[i].MouseUp += ScrlMouseUp;
                 Scrl[i].MouseLeave += ScrlMouseLeave;
+                Scrl[i].MouseDown += ScrlMouseDown;
+                Scrl[i].MouseMove += ScrlMouseMove;
+                Scrl[i].DoubleClick += ToggleShowPad;
                 Scrl[i].ContextMenuStrip = ContextMenuStrip;
             }
             Redat(true);

@@ -345,7 +345,7 @@ namespace LtmVew
         {
             // A full rebuild happens once per hour change, plus whenever the caller asks. Outside
             // those, only the clock tile 2 changes each tick.
-            if (lastHour != DateTime.Now.Hour) { lastHour = DateTime.Now.Hour; full = true; }
+            if (lastHour != DateTime.Now.Hour) { lastHour = DateTime.Now.Hour; full = true; MYDAT = new Dat(); }
             List<string> ls;
             string txtString;
             string pathx;
@@ -573,6 +573,9 @@ namespace LtmVew
 
         private void CheckCursorIdle()
         {
+            if (Cursor.Position != _lastMousePos) { _lastMousePos = Cursor.Position; NoteMouseActivity(); }
+            else if (!_cursorHidden && (DateTime.UtcNow - _lastMouseMoveUtc).TotalMilliseconds >= CursorIdleMs)
+            { try { Cursor.Hide(); } catch { } _cursorHidden = true; }
             if (_menuOpen
             && (DateTime.UtcNow - _lastMouseMoveUtc).TotalMilliseconds >= MenuIdleMs
             && (ContextMenuStrip?.Visible ?? false))
@@ -902,6 +905,48 @@ namespace LtmVew
             Titl.Text = "↓ מסגרת: " + GetTtlArea(Area) + " ← בסגנון: " + $"\"{(config.Themes == 0 ? "רגיל" : config.Themes == 1 ? "נחמד" : "משעשע")}\"" + " \u2190  °" + (config.Rotate ? "270" : "0") + " " + "\u2193";
             MnuEditAra.Tag = Area;
         }
+
+        private void ScrlMouseDown(object? sender, MouseEventArgs e)
+        {
+            var ctl = (ClsAreaControl)sender!;
+            if (!config.ShowPad || e.Button != MouseButtons.Left) return;
+            Point p = PadFrame(ctl, e.Location);
+            // rectPad holds the 8 handles of the green outline, clockwise from top-left.
+            _dragHandle = Array.FindIndex(ctl.rectPad, r => r.Contains(p));
+            if (_dragHandle < 0) return;
+            _dragging = true; _areaDragging = true;
+            _dragStart = p;
+            _padStart = ctl.Padding;
+        }
+
+        private void ScrlMouseMove(object? sender, MouseEventArgs e)
+        {
+            if (!_dragging) return;
+            var ctl = (ClsAreaControl)sender!;
+            int Area = (int)ctl.Tag;
+            Point p = PadFrame(ctl, e.Location);
+            int dx = p.X - _dragStart.X, dy = p.Y - _dragStart.Y;
+            int l = _padStart.Left, t = _padStart.Top, r = _padStart.Right, b = _padStart.Bottom;
+            // A corner moves two sides, the middle of an edge one.
+            if (_dragHandle == 0 || _dragHandle == 6 || _dragHandle == 7) l += dx;
+            if (_dragHandle == 2 || _dragHandle == 3 || _dragHandle == 4) r -= dx;
+            if (_dragHandle == 0 || _dragHandle == 1 || _dragHandle == 2) t += dy;
+            if (_dragHandle == 4 || _dragHandle == 5 || _dragHandle == 6) b -= dy;
+            // The ini's PAD takes at most three digits.
+            int Lim(int v) => Math.Max(0, Math.Min(999, v));
+            ctl.Padding = new Padding(Lim(l), Lim(t), Lim(r), Lim(b));
+            string pad = $"{ctl.Padding.Left},{ctl.Padding.Top},{ctl.Padding.Right},{ctl.Padding.Bottom}";
+            config.Areas[Area].PAD[config.Themes, config.Rotate ? 1 : 0] = pad;
+            _tipArea = Area; _tipShown = true;
+            _tipAnchor = PointToClient(Cursor.Position);
+            ShowTip(pad, _tipAnchor.X + 16, _tipAnchor.Y + 16);
+        }
+
+        /// <summary>
+        /// A rotated tile draws turned by 270°, so its point (X, Y) stands at (Height − Y, X) in
+        /// the frame its handles are drawn in.
+        /// </summary>
+        private static Point PadFrame(ClsAreaControl ctl, Point p) => ctl.Rotate == 270 ? new Point(ctl.Height - p.Y, p.X) : p;
 
         private void ScrlMouseUp(object? sender, MouseEventArgs e)
         {
