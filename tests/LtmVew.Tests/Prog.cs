@@ -26,6 +26,7 @@ static class Prog
             if (Directory.Exists(Path.Combine(Dir, d))) Directory.Delete(Path.Combine(Dir, d), true);
         ClsLicense.Reset();
         DisplayConfigManager.Current = DisplayConfigManager.Load();
+        Environment.CurrentDirectory = Dir;
         before?.Invoke();
         var frm = new FrmMain();
         frm.Show();
@@ -64,25 +65,31 @@ static class Prog
     public static void Field(object o, string name, object v) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(o, v);
 
     /// <summary>
-    /// Answers the modal forms that open next, one action each, from a timer on this thread,
-    /// so the code that opened them runs on to its end.
+    /// Answers the modal forms that open next, one action each, from a timer on this thread, so
+    /// the code that opened them runs on to its end. Each form gets a timer of its own, since
+    /// Mono ticks no timer whose tick has not returned.
     /// </summary>
     public static void Answer(params Action<Form>[] acts)
     {
-        var done = new HashSet<Form>();
-        var queue = new Queue<Action<Form>>(acts);
+        if (acts.Length == 0) return;
+        var open = Application.OpenForms.Cast<Form>().ToList();
         var t = new Timer { Interval = 50 };
         t.Tick += (s, e) =>
         {
-            var f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible && !done.Contains(x));
+            var f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible && !open.Contains(x));
             if (f == null) return;
-            done.Add(f);
-            var act = queue.Dequeue();
-            if (queue.Count == 0) t.Dispose();
-            act(f);
+            t.Dispose();
+            // The program leaves some dialogs undisposed, owned by a board; under Mono a form's
+            // finalizer lays out its owner, whose fonts may be finalized by then once a test's
+            // board is gone.
+            GC.SuppressFinalize(f);
+            Answer(acts.Skip(1).ToArray());
+            acts[0](f);
         };
         t.Start();
     }
+
+    public static void Click(Form f, string text) => All(f).OfType<Button>().First(b => b.Text == text).PerformClick();
 
     /// <summary>
     /// Presses the form's button that gives this result; a message box, whose buttons under Mono
