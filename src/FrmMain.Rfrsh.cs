@@ -37,6 +37,8 @@ namespace LtmVew
                 Scrl[i].MouseDown += ScrlMouseDown;
                 Scrl[i].MouseMove += ScrlMouseMove;
                 Scrl[i].DoubleClick += ToggleShowPad;
+                // After ScrlMouseDown, so a press on a padding handle drags the padding, not the window.
+                SetDrg(Scrl[i]);
                 Scrl[i].ContextMenuStrip = ContextMenuStrip;
             }
             Redat(true);
