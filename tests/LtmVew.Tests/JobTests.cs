@@ -254,9 +254,17 @@ public class JobTests
     }
 
     [Fact]
-    public void EscapeAndTheCloseItemCloseTheBoard()
+    public void WindowDragsInPartialScreenAndCloses()
     {
         var frm = Prog.Start();
+        Prog.Item(frm, Scr, "מסך: מלא/חלקי").PerformClick();
+        var at = frm.Location;
+        Prog.Mouse(frm.Scrl[4], "OnMouseDown", new Point(5, 5));
+        Cursor.Position += new Size(30, 20);
+        Prog.Mouse(frm.Scrl[4], "OnMouseMove", new Point(35, 25));
+        Prog.Mouse(frm.Scrl[4], "OnMouseUp", new Point(35, 25));
+        Assert.Equal(at + new Size(30, 20), frm.Location);
+
         Prog.Raise(frm, "OnKeyDown", new KeyEventArgs(Keys.Escape));
         Assert.True(frm.IsDisposed);
         frm = Prog.Start();
