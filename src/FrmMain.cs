@@ -240,6 +240,7 @@ namespace LtmVew
                 WindowState = FormWindowState.Normal;
                 // Full screen is a borderless Normal window covering the primary screen bounds,
                 // not a Maximized state.
+                StartPosition = FormStartPosition.Manual;   // so the first Show keeps these bounds
                 Bounds = Screen.PrimaryScreen.Bounds;
                 Activate();
             }

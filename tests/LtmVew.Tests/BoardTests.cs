@@ -13,6 +13,7 @@ public class BoardTests
     public void StartShowsTheBoard()
     {
         using var frm = Prog.Start();
+        Assert.Equal(Screen.PrimaryScreen.Bounds, frm.Bounds);
         Assert.Equal(11, frm.Scrl.Length);
         for (int i = 0; i < 11; i++)
             Assert.Equal(frm.rcts[0, i], frm.Scrl[i].Bounds);
