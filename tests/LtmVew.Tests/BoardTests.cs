@@ -42,7 +42,7 @@ public class BoardTests
         Prog.Raise(frm.Scrl[0], "OnDoubleClick", EventArgs.Empty);
         Assert.Contains("ShowPad=True", Prog.Ini);
         Assert.All(frm.Scrl, s => Assert.True(s.ShowPad));
-        Drag(frm, 0, 4, new Size(-10, -20));                  // ↘ widens right and bottom: 16,25,18,8
+        Drag(frm, 0, 4, new Size(-10, -20));                  // ↘ pulled in: right and bottom grow from 16,25,18,8
         Assert.Equal(new Padding(16, 25, 28, 28), frm.Scrl[0].Padding);
         Assert.Contains("Area0.PAD.T0.R0=16,25,28,28", Prog.Ini);
         Drag(frm, 0, 0, new Size(-100, -100));                // ↖ stops at 0
