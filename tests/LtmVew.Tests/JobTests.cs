@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -39,6 +40,11 @@ public class JobTests
             Assert.Equal(exe, ((IWshShortcut)new WshShell().CreateShortcut(l)).TargetPath);
         Assert.Equal(Resources.shab, File.ReadAllText(InDir("shab.txt")));
         Assert.True(File.Exists(InDir("install.dat")));
+
+        // The installed copy starts alone from its folder, as its shortcuts start it.
+        var run = Process.Start(new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, $"\"{exe}\"") { WorkingDirectory = installDir, UseShellExecute = false });
+        try { Assert.False(run.WaitForExit(5000)); }
+        finally { if (!run.HasExited) run.Kill(); }
     }
 
     [Fact]
