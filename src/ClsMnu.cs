@@ -290,6 +290,7 @@ namespace LtmVew
                                 File.Copy(file, destFile, true);
                             }
                             MessageBox.Show("שחזור הושלם בהצלחה.", "שחזור גיבוי", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            parent.Rfrsh();
                         }
                         else
                         {

@@ -194,6 +194,7 @@ public class JobTests
         Assert.Equal(Resources.shab, File.ReadAllText(InDir("shab.txt")));
         Restore("1");
         Assert.Equal("הדלקת נרות 16:20", File.ReadAllText(InDir("shab.txt")));
+        Assert.Contains("16:20", frm.Scrl[0].Text);
 
         frm.config.Areas[0].Title = "שבת שלום";
         frm.config.Save();
