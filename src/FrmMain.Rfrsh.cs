@@ -43,6 +43,7 @@ namespace LtmVew
             }
             Redat(true);
             Invalidate();
+            Focus();
         }
 
         /// <summary>The given percent of a tile's rectangle in the current layout.</summary>

@@ -265,6 +265,7 @@ public class JobTests
     {
         var frm = Prog.Start();
         Prog.Item(frm, Scr, "מסך: מלא/חלקי").PerformClick();
+        Assert.True(frm.ContainsFocus);
         var at = frm.Location;
         Prog.Mouse(frm.Scrl[4], "OnMouseDown", new Point(5, 5));
         Cursor.Position += new Size(30, 20);
