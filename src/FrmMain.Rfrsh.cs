@@ -41,6 +41,7 @@ namespace LtmVew
                 SetDrg(Scrl[i]);
                 Scrl[i].ContextMenuStrip = ContextMenuStrip;
             }
+            Scrl[2].SendToBack();
             Redat(true);
             Invalidate();
             Focus();

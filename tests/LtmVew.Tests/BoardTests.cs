@@ -21,6 +21,8 @@ public class BoardTests
         Assert.Matches(new Regex(@"\n\d\d:\d\d:\d\d$"), frm.Scrl[2].Text);
         Assert.Contains("זמני היום", frm.Scrl[6].Text);
         Assert.Contains("הנץ", frm.Scrl[6].Text);
+        // Tile 2 overlaps tiles 0 and 8 at its empty edges; they draw over it.
+        Assert.True(frm.Controls.IndexOf(frm.Scrl[2]) > Math.Max(frm.Controls.IndexOf(frm.Scrl[0]), frm.Controls.IndexOf(frm.Scrl[8])));
         foreach (var f in new[] { "shab.txt", "neshama.txt", "torah.txt", "shiur.txt", "hol.txt", "mazaltov.txt", "LtmVew.ini" })
             Assert.True(File.Exists(Path.Combine(Prog.Dir, f)), f);
     }
