@@ -155,8 +155,9 @@ namespace LtmVew
             // Defensive: validate hand-edited INI even if file already exists
             if (!ValidateLtmVewIni(lines, Defaults.Titles.Length))
             {
-                // The file is rewritten from defaults, replacing all of its hand edits. One error
-                // anywhere, such as a duplicate key, is enough to get here.
+                // The file is backed up, then rewritten from defaults, replacing all of its hand
+                // edits. One error anywhere, such as a duplicate key, is enough to get here.
+                DisplayConfigManager.BackupIni("invalid");
                 SetDefaults();
                 Save();
                 return;
@@ -181,10 +182,10 @@ namespace LtmVew
                 // "placetim=5" passes validation but is skipped, and PlaceTim stays "0".
                 if (key == "PlaceTim") PlaceTim = val;
                 else if (key == "DifTim") DifTim = val;
-                else if (key == "FulScr") FulScr = val != bool.FalseString;
-                else if (key == "ShowPad") ShowPad = val != bool.FalseString;
-                else if (key == "ShowRct") ShowRct = val != bool.FalseString;
-                else if (key == "Rotate") Rotate = val != bool.FalseString;
+                else if (key == "FulScr") FulScr = bool.Parse(val);
+                else if (key == "ShowPad") ShowPad = bool.Parse(val);
+                else if (key == "ShowRct") ShowRct = bool.Parse(val);
+                else if (key == "Rotate") Rotate = bool.Parse(val);
                 else if (key == "Themes") Themes = int.Parse(val);
                 else if (key.StartsWith("Area"))
                 {
@@ -208,9 +209,9 @@ namespace LtmVew
                         {
                             var m = System.Text.RegularExpressions.Regex.Match(suffix, @"^\.PAD\.T(\d+)\.R([01])$");
                             // The theme index must be 0, 1 or 2 to fit the [3,2] arrays. The
-                            // pattern and the validator admit any digits, and T3 or above throws
-                            // IndexOutOfRangeException from the store below. The same holds for
-                            // every suffix branch that follows.
+                            // pattern admits any digits, but the validator admits only 0 to 2,
+                            // so the store below stays in range. The same holds for every suffix
+                            // branch that follows.
                             int t = int.Parse(m.Groups[1].Value);
                             int r = int.Parse(m.Groups[2].Value);
                             if (Areas[idx].PAD == null) Areas[idx].PAD = new string[3, 2];
@@ -366,7 +367,7 @@ namespace LtmVew
         /// Enforces:
         /// - PlaceTim and DifTim exist (integers)
         /// - FulScr, ShowPad, ShowRct, Rotate are bool when present
-        /// - Themes is an integer when present
+        /// - Themes is 0, 1 or 2 when present
         /// - Every AreaX title exists (0..areaCount-1)
         /// - No unknown keys per Area* section
         /// - No duplicate keys overall
@@ -424,8 +425,8 @@ namespace LtmVew
                 }
                 if (key.Equals("Themes", StringComparison.OrdinalIgnoreCase))
                 {
-                    // Themes is checked as an integer only; any value, negative included, passes.
-                    if (!int.TryParse(val, out ingeger3567)) { ErrorCountPP();/* invalid Themes */ }
+                    // Themes must be 0, 1 or 2, the theme index of every [theme, rotation] table.
+                    if (!int.TryParse(val, out ingeger3567) || ingeger3567 < 0 || ingeger3567 > 2) { ErrorCountPP();/* invalid Themes */ }
                     continue;
                 }
 
@@ -467,7 +468,7 @@ namespace LtmVew
                 }
 
                 // AreaX.PAD.Tn.Rm=x,y,w,h
-                if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^PAD\.T\d+\.R[01]$"))
+                if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^PAD\.T[0-2]\.R[01]$"))
                 {
                     // must be a, b, c, d
                     if (!System.Text.RegularExpressions.Regex.IsMatch(val, @"^\d{1,3},\d{1,3},\d{1,3},\d{1,3}$"))
@@ -481,7 +482,7 @@ namespace LtmVew
                 // AreaX.TitleColor.Tn.Rm=AARRGGBB
                 // AreaX.ContentColor.Tn.Rm=AARRGGBB
                 // AreaX.RekaColor.Tn.Rm=AARRGGBB
-                if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^(TitleColor|ContentColor|RekaColor)\.T\d+\.R[01]$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^(TitleColor|ContentColor|RekaColor)\.T[0-2]\.R[01]$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
                 {
                     // 6 or 8 hex digits
                     if (!System.Text.RegularExpressions.Regex.IsMatch(val, @"^[0-9A-Fa-f]{6}([0-9A-Fa-f]{2})?$"))
@@ -493,7 +494,7 @@ namespace LtmVew
 
                 // AreaX.TitleFont.Tn.Rm=FontName|Size|Style
                 // AreaX.ContentFont.Tn.Rm=FontName|Size|Style
-                if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^(TitleFont|ContentFont)\.T\d+\.R[01]$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^(TitleFont|ContentFont)\.T[0-2]\.R[01]$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
                 {
                     // Format: Name|Size|Style  (style: Regular/Bold/Italic/BoldItalic)
                     if (!System.Text.RegularExpressions.Regex.IsMatch(val, @"^[^|]+\|\d+(\.\d+)?\|(Regular|Bold|Italic|BoldItalic)$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
@@ -504,7 +505,7 @@ namespace LtmVew
                 }
 
                 // AreaX.Image.Tn.Rm=path
-                if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^Image\.T\d+\.R[01]$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^Image\.T[0-2]\.R[01]$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
                 {
                     // any path is OK
                     continue;

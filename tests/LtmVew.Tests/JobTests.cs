@@ -61,11 +61,24 @@ public class JobTests
         Assert.Equal("קהילת הדוגמה", d.Areas[3].Title);
         Assert.Equal(2, d.Themes);
 
-        File.WriteAllText(InDir("LtmVew.ini"), Prog.Ini.Replace("Area3.TitleColor.T0.R0=FFA52A2A", "Area3.TitleColor.T0.R0=#A52A2A"));
-        var e = new DisplayConfig();
-        e.Load();
-        Assert.Equal(Defaults.Titles[3], e.Areas[3].Title);
-        Assert.Contains("Area3.TitleColor.T0.R0=FFA52A2A", Prog.Ini);
+        // A flag in lower case, which the validator takes, reads as written.
+        File.WriteAllText(InDir("LtmVew.ini"), Prog.Ini.Replace("FulScr=True", "FulScr=false"));
+        d.Load();
+        Assert.False(d.FulScr);
+
+        // A broken file, a theme past the three among them, is kept as a backup and replaced.
+        string good = Prog.Ini;
+        foreach (var broken in new[] { good.Replace("Area3.TitleColor.T0.R0=FFA52A2A", "Area3.TitleColor.T0.R0=#A52A2A"), good.Replace("Themes=2", "Themes=3"), good + "Area0.PAD.T3.R0=1,1,1,1\n" })
+        {
+            foreach (var b in Directory.GetFiles(Prog.Dir, "*.bak.ini")) File.Delete(b);
+            File.WriteAllText(InDir("LtmVew.ini"), broken);
+            var e = new DisplayConfig();
+            e.Load();
+            Assert.Equal(Defaults.Titles[3], e.Areas[3].Title);
+            Assert.Equal(0, e.Themes);
+            Assert.Contains("Area3.TitleColor.T0.R0=FFA52A2A", Prog.Ini);
+            Assert.Equal(broken, File.ReadAllText(Directory.GetFiles(Prog.Dir, "*.invalid.bak.ini").Single()));
+        }
     }
 
     [Fact]
