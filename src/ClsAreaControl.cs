@@ -213,8 +213,8 @@ namespace LtmVew
       }
     }
     /// <summary>
-    /// Wraps in two passes, then writes the wrapped result back into _text, so Text afterwards
-    /// returns it with the inserted line breaks.
+    /// Wraps in two passes on each call. _text keeps the text as set, so it wraps afresh when the
+    /// size changes.
     /// </summary>
     void WrapText() {
       contentLines.Clear();
@@ -223,11 +223,10 @@ namespace LtmVew
       using(var g=CreateGraphics()) {
         var font=Font;
         var titleFont=TitleFont??font;
-        var sf=new StringFormat { FormatFlags=StringFormatFlags.MeasureTrailingSpaces, Trimming=StringTrimming.Word };
+        using var sf=new StringFormat { FormatFlags=StringFormatFlags.MeasureTrailingSpaces, Trimming=StringTrimming.Word };
         sf.FormatFlags&=~StringFormatFlags.NoWrap;
         int W=ThisPnt.Width-Padding.Horizontal;
-        _text=AutoInsertNewlines(_text, g, Font, W);
-        var lines=_text.Split(new[] { "\n" }, StringSplitOptions.None);
+        var lines=AutoInsertNewlines(_text, g, Font, W).Split(new[] { "\n" }, StringSplitOptions.None);
         int nStart=0;
         // The first line becomes the title even when it is empty.
         if(HasTitleLine && lines.Length>0) {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -131,13 +132,21 @@ public class RuleTests
         area.Refresh();
         Assert.False(timer.Enabled);
 
-        area.Text = "כותרת\n" + string.Join(" ", Enumerable.Repeat("מילה", 30));
+        string text = "כותרת\n" + string.Join(" ", Enumerable.Repeat("מילה", 30));
+        area.Text = text;
         area.Refresh();
-        var lines = area.Text.Split('\n');
-        Assert.True(lines.Length > 3);
+        var lines = (List<string>)Prog.Field(area, "contentLines");
+        int narrow = lines.Count;
+        Assert.True(narrow > 2);
         using (var g = area.CreateGraphics())
             Assert.All(lines, l => Assert.True(g.MeasureString(l, area.Font).Width <= 200, l));
         Assert.True(timer.Enabled);
+
+        // The text keeps no breaks of the wrap, so a wider area wraps it afresh into fewer lines.
+        Assert.Equal(text, area.Text);
+        area.Width = 400;
+        area.Refresh();
+        Assert.True(lines.Count < narrow);
     }
 
     [Fact]
