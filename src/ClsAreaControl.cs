@@ -23,8 +23,8 @@ namespace LtmVew
     string _text="";
     int scrollIndex=0;
     Color? _titleColor;
-    public bool ShowPad = true;
-    public bool ShowRct = true;
+    public bool ShowPad = false;
+    public bool ShowRct = false;
     public Rectangle[] rectPad = new Rectangle[8];
     Rectangle ThisPnt;
     public Point TitleShadowOffset { get; set; }=new Point(3, 3);
@@ -127,7 +127,7 @@ namespace LtmVew
         }
       }
       if(HasTitleLine && titleLine!=null) {
-        var titleSF=new StringFormat {
+        using var titleSF=new StringFormat {
           Alignment=StringAlignment.Center,
           LineAlignment=StringAlignment.Near,
           FormatFlags=StringFormatFlags.DirectionRightToLeft
@@ -149,7 +149,7 @@ namespace LtmVew
       }
       // The title gap is added even when no title is drawn.
       y+=SpsTtlCntnt;
-      var sf=new StringFormat {
+      using var sf=new StringFormat {
         Alignment=ToHorizontalAlignment(TextAlign),
         LineAlignment=StringAlignment.Near,
         FormatFlags=StringFormatFlags.DirectionRightToLeft
