@@ -18,7 +18,8 @@ namespace LtmVew
 
         /// <summary>
         /// Loads the file at path into the editor. If the file is missing, the box starts empty and
-        /// the file is created only on save. The title follows a fixed caption prefix.
+        /// the file is created only on save. If it cannot be read, saving is turned off, so the
+        /// empty box cannot overwrite it. The title follows a fixed caption prefix.
         /// </summary>
         public FrmEditFilTxt(string path, string title)
         {
@@ -88,6 +89,7 @@ namespace LtmVew
             {
                 MessageBox.Show("לא הצלחתי לקרוא את הקובץ:\n" + ex.Message, "שגיאה",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
+                BtnSave.Enabled = false;
             }
             // KeyPreview lets the Escape handler see keys pressed while the text box has focus.
             KeyPreview = true;

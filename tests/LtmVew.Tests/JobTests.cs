@@ -134,6 +134,16 @@ public class JobTests
         Assert.Equal("שיעור חדש 21:15", File.ReadAllText(InDir("shiur.txt")));
         Assert.Contains("21:15", frm.Scrl[7].Text);
 
+        // A file the editor could not read, though free again by the time of saving, keeps its text.
+        // The board's clock, which reads the files too, waits meanwhile.
+        var clock = (Timer)Prog.Field(frm, "timer");
+        clock.Stop();
+        var hold = File.Open(InDir("shiur.txt"), FileMode.Open, FileAccess.Read, FileShare.None);
+        Prog.Answer(f => Prog.Press(f, DialogResult.OK), f => { hold.Dispose(); Prog.Click(f, "שמור וסגור"); f.Close(); });
+        Edit(frm, 7, "תוכן");
+        clock.Start();
+        Assert.Equal("שיעור חדש 21:15", File.ReadAllText(InDir("shiur.txt")));
+
         Prog.Answer(f => { Prog.All(f).OfType<TextBox>().First(t => t.Text.StartsWith("#")).Text = "#80102030"; Prog.Press(f, DialogResult.OK); });
         Edit(frm, 1, "צבע רקע");
         Assert.Contains("Area1.RekaColor.T0.R0=80102030", Prog.Ini);

@@ -29,6 +29,8 @@ static class Prog
         Environment.CurrentDirectory = Dir;
         before?.Invoke();
         var frm = new FrmMain();
+        // The board's clock outlives the board, which the program never needs to stop.
+        frm.Disposed += (s, e) => ((Timer)Field(frm, "timer")).Stop();
         frm.Show();
         Pump(100);
         return frm;
