@@ -108,19 +108,19 @@ namespace LtmVew
             }
             parent.MnuEditAra.DropDownOpened += (s, e) =>
             {
-                // Area index -1 means no area was chosen. Area 2 has no title items, areas 2, 3, 4
-                // and 6 have no text editing, and area 3 reuses the content colour as a shadow
-                // colour and has no content font.
+                // Area index -1 means no area was chosen, and hides every item. Area 2 has no title
+                // items, areas 2, 3, 4 and 6 have no text editing, and area 3 reuses the content
+                // colour as a shadow colour and has no content font.
                 int are = parent.MnuEditAra.Tag is int t ? t : -1;
                 mainItem[0].Visible = (are != -1);   // תמונת רקע
-                mainItem[1].Visible = (are != 2);   // כותרת
-                mainItem[2].Visible = ((are != 2) && (are != 3) && (are != 4) && (are != 6));   // תוכן
+                mainItem[1].Visible = (are != -1) && (are != 2);   // כותרת
+                mainItem[2].Visible = ((are != -1) && (are != 2) && (are != 3) && (are != 4) && (are != 6));   // תוכן
                 mainItem[3].Visible = (are != -1);   // צבע רקע
-                mainItem[4].Visible = (are != 2);   // צבע כותרת
+                mainItem[4].Visible = (are != -1) && (are != 2);   // צבע כותרת
                 mainItem[5].Visible = (are != -1);   // צבע תוכן
                 mainItem[5].Text = ((are == 3) ? "צבע צל" : "צבע תוכן");
-                mainItem[6].Visible = (are != 2);   // גופן כותרת
-                mainItem[7].Visible = (are != 3);   // גופן תוכן
+                mainItem[6].Visible = (are != -1) && (are != 2);   // גופן כותרת
+                mainItem[7].Visible = (are != -1) && (are != 3);   // גופן תוכן
                 mainItem[8].Visible = (are != -1);   // אפס איזור
             };
             return parent.MnuEditAra;

@@ -118,6 +118,13 @@ public class JobTests
     public void EditingATileReachesTheIniAndTheTile()
     {
         using var frm = Prog.Start();
+        // With no tile chosen, the edit menu offers no item, as each needs a tile.
+        var edit = Prog.Item(frm, EditAra);
+        frm.ContextMenuStrip.Show(frm, Point.Empty);
+        edit.ShowDropDown();
+        Assert.DoesNotContain(edit.DropDownItems.OfType<ToolStripMenuItem>(), x => x.Available);
+        frm.ContextMenuStrip.Close();
+
         Prog.Answer(f =>
         {
             var box = Prog.All(f).OfType<TextBox>().Single();
