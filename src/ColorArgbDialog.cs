@@ -631,24 +631,25 @@ namespace LtmVew
             }
 
             // Each control is compared before it is set, so a value that has not changed raises no
-            // ValueChanged or Scroll-side updates.
-            if (numA.Value != _a)
-                numA.Value = _a;
+            // ValueChanged or Scroll-side updates. The sliders are set before the number boxes, so
+            // each box's ValueChanged finds its slider equal and keeps the hue and saturation.
             if (tbA.Value != _a)
                 tbA.Value = _a;
+            if (numA.Value != _a)
+                numA.Value = _a;
 
-            if (numR.Value != c.R)
-                numR.Value = c.R;
-            if (numG.Value != c.G)
-                numG.Value = c.G;
-            if (numB.Value != c.B)
-                numB.Value = c.B;
             if (tbR.Value != c.R)
                 tbR.Value = c.R;
             if (tbG.Value != c.G)
                 tbG.Value = c.G;
             if (tbB.Value != c.B)
                 tbB.Value = c.B;
+            if (numR.Value != c.R)
+                numR.Value = c.R;
+            if (numG.Value != c.G)
+                numG.Value = c.G;
+            if (numB.Value != c.B)
+                numB.Value = c.B;
         }
 
         /// <summary>
@@ -663,6 +664,7 @@ namespace LtmVew
 
         private void RedrawAll()
         {
+            UpdateHexFromState();
             panelSV.Invalidate();
             panelHue.Invalidate();
             pbPreview.Invalidate();

@@ -117,6 +117,21 @@ public class RuleTests
             Hex(f).Text = "#80102030";
             Prog.All(f).OfType<CheckBox>().Single().Checked = false;
         }));
+
+        // A pick on the hue strip shows in the hex box, and a drag to the black row and back keeps
+        // the hue.
+        string hex = "";
+        var cyan = Pick(f =>
+        {
+            var hue = (Control)Prog.Field(f, "panelHue");
+            var sv = (Control)Prog.Field(f, "panelSV");
+            Prog.Mouse(hue, "OnMouseDown", new Point(5, hue.Height / 2));
+            hex = Hex(f).Text;
+            Prog.Mouse(sv, "OnMouseDown", new Point(sv.Width - 1, sv.Height - 1));
+            Prog.Mouse(sv, "OnMouseDown", new Point(sv.Width - 1, 0));
+        });
+        Assert.Equal(0, cyan.R);
+        Assert.Equal($"#{cyan.A:X2}{cyan.R:X2}{cyan.G:X2}{cyan.B:X2}", hex);
     }
 
     [Fact]
