@@ -89,7 +89,7 @@ namespace LtmVew
                 }
             }
             yom = (int)(1 + subtot - (GetYomsHodshs((int)(GetSimn2(shna) + GetAdr(shna) * 3 - 1), hodsh - 1)));
-            if (yer == 1582 && mon == 10 && dey > 4){
+            if (yer == 1582 && mon == 10 && dey > 4 && dey < 15){
                 dey += 10;
             }
             Wyom = (int)(deys % 7) + 1;
@@ -1126,7 +1126,7 @@ PointerAffair.Add("105_076_107_108_001_002_003_004_005_006_007_008_009_010_011_0
                     AryEvnt.Add("תיקן והחסיר 10 ימים בלוח הלועזי");
                     AryEvnt.Add("למחרת 4/10/1582 יבוא 15/10/1582");
                 }
-                if ((dey == 15 || dey == 25)){
+                if ((dey == 15)){
                     AryEvnt.Add("עד היום כל 4 שנים פברואר 29 יום");
                     AryEvnt.Add("מעתה כל 100 שנים פברואר 28 יום");
                     AryEvnt.Add("חוץ מ-400 שנה שאז פברואר 29 יום");
@@ -1348,7 +1348,7 @@ PointerAffair.Add("105_076_107_108_001_002_003_004_005_006_007_008_009_010_011_0
                 {
                     GoodDays = true;
                 }
-                if (yom == 15)
+                if (dey == 15)
                 {
                     GoodDays = true;
                 }
