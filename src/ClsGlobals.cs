@@ -172,7 +172,7 @@ namespace LtmVew
                         maxWidth = textWidth;
                 }
             }
-            comboBox.DropDownWidth = (int)(maxWidth * 0.6);
+            comboBox.DropDownWidth = maxWidth;
         }
 
         public static void ShowSecretMenu(Form frm)

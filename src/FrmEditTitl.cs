@@ -35,7 +35,8 @@ namespace LtmVew
 
             Text = config.Areas[indx].Title;
 
-            // Esc key
+            // Esc key; KeyPreview lets it reach the form while the text box or button has focus.
+            KeyPreview = true;
             KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.Escape)

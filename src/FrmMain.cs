@@ -113,7 +113,7 @@ namespace LtmVew
             _tip.OwnerDraw = true;
             _tip.Draw += (s, e) =>
             {
-                Font font = new("David", 14, FontStyle.Bold);
+                using Font font = new("David", 14, FontStyle.Bold);
                 Color fg = Color.Navy;
                 Color bg = Color.LightYellow;
                 var tot = Color.DarkBlue;
@@ -127,7 +127,7 @@ namespace LtmVew
 
             _tip.Popup += (s, e) =>
             {
-                Font font = new("David", 14, FontStyle.Bold);
+                using Font font = new("David", 14, FontStyle.Bold);
                 var size = TextRenderer.MeasureText(_tip.GetToolTip(e.AssociatedControl), font);
                 // Adds 18×12 to the measured text. Draw places the text at (6,6), leaving 12px at
                 // the right and 6px at the bottom. Measure and draw must use the same font for

@@ -45,13 +45,12 @@ namespace LtmVew
         Text="34512353"
       };
       Controls.Add(Info);
-      // BaseUtcOffset is the zone's standard offset and leaves out any daylight shift, so a UTC+2
-      // zone shows 02:00:00 even while summer time is in effect.
+      // The offset is the one now, so a UTC+2 zone shows 03:00:00 while summer time is in effect.
       Info.Text=(TimeZoneInfo.Local?.ToString()??"")+"\n"+
         $"אזור זמן נוכחי: {tz.DisplayName}\n"+
         $"האם משתמשים בשעון קיץ באזור זה? {(tz.SupportsDaylightSavingTime?"כן":"לא")}\n"+
         $"האם עכשיו זמן קיץ? {(tz.IsDaylightSavingTime(DateTime.Now)?"כן":"לא")}\n"+
-        $"הפרש זמן מ־UTC: {tz.BaseUtcOffset}";
+        $"הפרש זמן מ־UTC: {tz.GetUtcOffset(DateTime.Now)}";
     }
     void Ipinfo(){
       using (var client=new WebClient()) {
