@@ -408,8 +408,7 @@ namespace LtmVew
                     break;
 
                 case 1: // כותרת
-                    FrmEditTitl get = new FrmEditTitl(jx);
-                    get.ShowDialog(parent);
+                    new FrmEditTitl(jx).ShowDialog(parent);
                     break;
 
                 case 2: // תוכן
@@ -598,8 +597,7 @@ namespace LtmVew
             // חפש את הרשומה באיזור האיזור
             if (parent.AreaFileInfo.TryGetValue(are, out var info))
             {
-                string fileOut = info.FileName;
-                return fileOut; // מחזירים את שם הקובץ המתאים
+                return info.FileName; // מחזירים את שם הקובץ המתאים
             }
             // EditAre compares against this exact value to skip text editing.
             return "unknown.txt"; // ברירת מחדל במקרה שהנושא לא נמצא

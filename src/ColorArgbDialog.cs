@@ -331,7 +331,7 @@ namespace LtmVew
             panelSV.Invalidate(); panelHue.Invalidate(); pbPreview.Invalidate();
 
             // בחירת טקסט בכניסה
-            txtHex.Enter += (s, e) => txtHex.BeginInvoke((Action)(() => txtHex.SelectAll()));
+            txtHex.Enter += (s, e) => txtHex.BeginInvoke(() => txtHex.SelectAll());
 
 
             // משתנה עזר מאחורי הפונקציה (בתוך ה-InitializeUi אפשר גם כלוקל)

@@ -84,11 +84,11 @@ namespace LtmVew
             }
             if (subtot > 0) {
                 hodsh = 1;
-                while (subtot >= (GetYomsHodshs((int)(GetSimn2(shna) + GetAdr(shna) * 3 - 1), hodsh))) {
+                while (subtot >= (GetYomsHodshs(GetSimn2(shna) + GetAdr(shna) * 3 - 1, hodsh))) {
                     hodsh += 1;
                 }
             }
-            yom = (int)(1 + subtot - (GetYomsHodshs((int)(GetSimn2(shna) + GetAdr(shna) * 3 - 1), hodsh - 1)));
+            yom = (int)(1 + subtot - (GetYomsHodshs(GetSimn2(shna) + GetAdr(shna) * 3 - 1, hodsh - 1)));
             if (yer == 1582 && mon == 10 && dey > 4 && dey < 15){
                 dey += 10;
             }
@@ -145,7 +145,7 @@ namespace LtmVew
             if (yer > 1582 || (yer == 1582 && mon == 10 && dey > 14)){
                 bnd2 = 10 + ((yer - 1601) / 100) - ((yer - 1601) / 400);
             }
-            long subtot = (int)(Math.Abs(yer1 - 2) / 4) + ((yer1 - 2) * 365) - (yer1 == 1 ? 1 : 0) + 86 + DeyMons(yer, mon - 1) + dey - bnd2;
+            long subtot = Math.Abs(yer1 - 2) / 4 + ((yer1 - 2) * 365) - (yer1 == 1 ? 1 : 0) + 86 + DeyMons(yer, mon - 1) + dey - bnd2;
             return subtot;
         }
         public static int DeyMons(long yer, int mon){
@@ -292,10 +292,7 @@ namespace LtmVew
             if (numr > 110999){
                 return "";
             }
-            nm = numr;
             int kk = 0;
-            trgms1 = "";
-            trgms = "";
             long k = 0;
             long h = 0;
             axb = 0;
@@ -331,7 +328,7 @@ namespace LtmVew
                             trgms = trg1.Substring(((int)(k) - 1), 1) + trgms;
                         }
                     }
-                    k = (long)(h / 4);
+                    k = h / 4;
                     h = h % 4;
                     if ((k) > 0 && h > 0){
                         trgms = trg3.Substring(((int)(h) - 1), 1) + trgms;
@@ -363,7 +360,7 @@ namespace LtmVew
             }
         }
         public int Shbats(long shna){
-            return (int)((GetYmim(shna) + GetSimn1(shna) - 1) / 7);
+            return (GetYmim(shna) + GetSimn1(shna) - 1) / 7;
         }
         public string Shmita(long shna){
             string shm ="";
@@ -767,11 +764,11 @@ PointerAffair.Add("105_076_107_108_001_002_003_004_005_006_007_008_009_010_011_0
         public int StrtMon(long yer, int mon)
         {
             Dat kda = new Dat(yer, mon, 1, false);
-            return (int)kda.WYom;
+            return kda.WYom;
         }
         public int StrtHodsh(long shna, int hodsh){
             Dat kda = new Dat(shna, hodsh, 1, true);
-            return (int)kda.WYom;
+            return kda.WYom;
         }
         public int MaxDey(long yer, int mon){
             long sw = (yer == 107240) ? 2 : GetFbro(yer);
@@ -791,7 +788,7 @@ PointerAffair.Add("105_076_107_108_001_002_003_004_005_006_007_008_009_010_011_0
         {
             yom = 1;
             hodsh = 1;
-            shna = (long)(deys / 385);
+            shna = deys / 385;
             long subtot = deys - GetYmyShnim(shna, hodsh, yom);
             while (subtot < 0)
             {
@@ -1357,7 +1354,7 @@ PointerAffair.Add("105_076_107_108_001_002_003_004_005_006_007_008_009_010_011_0
         public void ShabatMbrcin()
         {
             Dat dbc = new Dat(shna, Hodsh, yom, true);
-            string kda = "";
+            string kda;
             ShabatM = "";
             do{
                 dbc.HebSwpLaz(dbc.shna, dbc.Hodsh, ++dbc.yom);
@@ -1560,7 +1557,7 @@ Tim[120].Len =ixi-1;
             lst.Add(Shmita(Shna));
             lst.Add("שנה " + CycleMon((Shna)).ToString() + "  במחזור לבנה..." + CyclesMon((Shna)).ToString());
             lst.Add("שנה " + CycleSun((Shna)).ToString() + "  במחזור חמה..." + CyclesSun((Shna)).ToString());
-            lst.Add(Molad((Shna), ((int)Hodsh)));
+            lst.Add(Molad((Shna), Hodsh));
             lst.Add("פרשת השבוע:  " + GetParasha(Shna, Hodsh, Yom));
             lst.Add("הדף היומי:  " + Yomi(Shna, Hodsh, Yom));
             // events
@@ -1691,7 +1688,7 @@ Tim[120].Len =ixi-1;
             if (shna + num > 110999 || shna + num < 1) {
                 return;
             }
-            shna = (long) (shna + num);
+            shna += num;
             GetYmyShnim(shna, hodsh, yom);
             if (py != GetAdr(shna)) {
                 if (hodsh > 6 && py == 1) {
@@ -1976,7 +1973,7 @@ Tim[120].Len =ixi-1;
                 + StrHodsh(GetAdr(shna), hodsh) + " - " + GetTrgom(shna));
         }
         public string DatLaz(){
-           return (StrMon((int)mon, true) + "-" + Yer.ToString() + "-" + dey.ToString() + " ");
+           return (StrMon(mon, true) + "-" + Yer.ToString() + "-" + dey.ToString() + " ");
         }
     }
 }

@@ -153,7 +153,7 @@ namespace LtmVew
                 Text = ClsLicense.IsLicensed() ? "✔\uFE0F רשום" : "❌ לא רשום",
                 TextAlign = ContentAlignment.MiddleCenter,
             };
-            lblStatus.Left = (this.Width - lblStatus.Width) / 2; ;
+            lblStatus.Left = (this.Width - lblStatus.Width) / 2;
             lblStatus.Top = lblLogo.Bottom + 10;
             this.Controls.Add(lblStatus);
         }
@@ -227,7 +227,7 @@ namespace LtmVew
         /// </summary>
         private string GetAbout()
         {
-            string S = @"צג תמיד: מיועד ל...?
+            return @"צג תמיד: מיועד ל...?
             לשדר מידע בצורה קריאה ונוחה — במקומות כינוס של קהל עובדים או מבקרים,
             בבתי כנסת, מוסדות ציבוריים או פרטיים, עסקים ואירועים.
 
@@ -260,9 +260,6 @@ namespace LtmVew
             • מאותו התפריט ניתן לערוך אזור שיבחר בזמן הקשת המקש הימני! תפריט שמקושר לאיזור
             • לדוגמא: עריכת איזור 'זמני היום'
             ";
-
-            return S;
-
         }
     }
 }

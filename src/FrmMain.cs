@@ -116,7 +116,6 @@ namespace LtmVew
                 using Font font = new("David", 14, FontStyle.Bold);
                 Color fg = Color.Navy;
                 Color bg = Color.LightYellow;
-                var tot = Color.DarkBlue;
 
                 using (var bgBrush = new SolidBrush(bg))
                     e.Graphics.FillRectangle(bgBrush, e.Bounds);
@@ -226,7 +225,7 @@ namespace LtmVew
                 // Windowed mode uses 80% of the primary screen, centred. Example: 1920×1080 gives
                 // 1536×864 at (192,108).
                 Size = new Size((int)(Screen.PrimaryScreen.Bounds.Width * 0.8), (int)(Screen.PrimaryScreen.Bounds.Height * 0.8));
-                int x = (Screen.PrimaryScreen.Bounds.Width - Width) / 2; ;
+                int x = (Screen.PrimaryScreen.Bounds.Width - Width) / 2;
                 int y = (Screen.PrimaryScreen.Bounds.Height - Height) / 2;
                 Location = new Point(x, y);
                 FormBorderStyle = FormBorderStyle.None;
@@ -336,11 +335,9 @@ namespace LtmVew
         /// </summary>
         private Rectangle GetRct(int x, int y, int w, int h)
         {
-            int Wth = this.Width;
-            int Hth = this.Height;
             // Each value is truncated after scaling. Example: Height 1080 and h=34 give (int)367.2
             // = 367.
-            return new Rectangle((int)(Wth / 100F * x), (int)(Hth / 100F * y), (int)(Wth / 100F * w), (int)(Hth / 100F * h));
+            return new Rectangle((int)(Width / 100F * x), (int)(Height / 100F * y), (int)(Width / 100F * w), (int)(Height / 100F * h));
         }
         public void Redat(bool full = false, int onlyArea = -1)
         {
@@ -396,7 +393,7 @@ namespace LtmVew
                             Scrl[i].TitleFont = GetFontArea(i, "T");
                             Scrl[i].ForeColor = GetColArea(i, "F");
                             Scrl[i].TitleColor = GetColArea(i, "T");
-                            Scrl[i].SwapSplitParts = i == 7 ? true : false;
+                            Scrl[i].SwapSplitParts = i == 7;
                             Scrl[i].SpsTtlCntnt = Prc(i, 8).Height;
                             Scrl[i].ScrollInterval = 20;
                             Scrl[i].Text = GetTtlArea(i) + "\n\n" + (i != 7 ? txtString : ClsGlobals.FormatLinesWithTime(txtString, "\\><"));
@@ -508,7 +505,7 @@ namespace LtmVew
                             Scrl[i].TitleFont = GetFontArea(i, "T");
                             Scrl[i].ForeColor = GetColArea(i, "F");
                             Scrl[i].TitleColor = GetColArea(i, "T");
-                            Scrl[i].SwapSplitParts = i == 7 ? true : false;
+                            Scrl[i].SwapSplitParts = i == 7;
                             Scrl[i].SpsTtlCntnt = Prc(i, 8).Height;
                             Scrl[i].ScrollInterval = 20;
                             Scrl[i].Text = GetTtlArea(i) + "\n\n" + (i != 7 ? txtString : ClsGlobals.FormatLinesWithTime(txtString, "\\><"));
@@ -657,9 +654,7 @@ namespace LtmVew
         {
             Image? GetRes(string baseName, int suffix)
             {
-                string baseName0 = baseName + suffix.ToString();
-                string key = $"{baseName0}";
-                return Resources.ResourceManager.GetObject(key) as Image;
+                return Resources.ResourceManager.GetObject(baseName + suffix) as Image;
             }
 
             // two layouts × three themes
@@ -826,13 +821,10 @@ namespace LtmVew
             string appMenuFolder = Path.Combine(startMenu, appName);
             string startMenuShortcut = Path.Combine(appMenuFolder, appName + ".lnk");
 
-            bool git = false;
-
             // 1) One central copy in AppData
             if (!Directory.Exists(installDir))
             {
                 Directory.CreateDirectory(installDir);
-                git = true;
             }
 
             // The running exe is compared to the installed copy by size and UTC write time only.
@@ -841,7 +833,6 @@ namespace LtmVew
             if (!File.Exists(installExe) || !FilesAreEqual(launchedExe, installExe))
             {
                 File.Copy(launchedExe, installExe, overwrite: true);
-                git = true;
             }
 
             // 2) Desktop shortcut once
@@ -850,7 +841,6 @@ namespace LtmVew
                 // The shortcut is recreated when missing or when its target is not the installed
                 // exe.
                 CreateShortcut(desktopShortcut, installExe, installDir, installExe);
-                git = true;
             }
 
             // 3) Start‑Menu folder + shortcut once
@@ -859,7 +849,6 @@ namespace LtmVew
             if (!File.Exists(startMenuShortcut) || !ShortcutPointsTo(startMenuShortcut, installExe))
             {
                 CreateShortcut(startMenuShortcut, installExe, installDir, installExe);
-                git = true;
             }
         }
 

@@ -60,8 +60,6 @@ namespace LtmVew
           using(var json=JsonDocument.Parse(client.DownloadString("https://ipinfo.io/json"))) {
             var root=json.RootElement;
             var tzStr=root.TryGetProperty("timezone", out var tzElem)?tzElem.GetString():null;
-            var city =root.TryGetProperty("city", out var cityElem)?cityElem.GetString():null;
-            var country =root.TryGetProperty("country", out var countryElem)?countryElem.GetString():null;
             // A missing or blank "timezone" field ends the lookup here.
             if(string.IsNullOrWhiteSpace(tzStr))return;
           }

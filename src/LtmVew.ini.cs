@@ -410,23 +410,21 @@ namespace LtmVew
                 // Duplicate key check (whole file)
                 if (!seenKeys.Add(key) ) { ErrorCountPP(); continue; /* duplicate key */ }
 
-                bool maySo;
-                int ingeger3567;
                 // Known flat keys
-                if (key.Equals("PlaceTim", StringComparison.OrdinalIgnoreCase)) { hasPlaceTim = true; if (!int.TryParse(val, out ingeger3567)) { ErrorCountPP();/* invalid PlaceTim */ } continue; }
-                if (key.Equals("DifTim", StringComparison.OrdinalIgnoreCase)) { hasDifTim = true; if (!int.TryParse(val, out ingeger3567)) { ErrorCountPP();/* invalid DifTim */ } continue; }
+                if (key.Equals("PlaceTim", StringComparison.OrdinalIgnoreCase)) { hasPlaceTim = true; if (!int.TryParse(val, out _)) { ErrorCountPP();/* invalid PlaceTim */ } continue; }
+                if (key.Equals("DifTim", StringComparison.OrdinalIgnoreCase)) { hasDifTim = true; if (!int.TryParse(val, out _)) { ErrorCountPP();/* invalid DifTim */ } continue; }
                 if (key.Equals("FulScr", StringComparison.OrdinalIgnoreCase) ||
                     key.Equals("ShowPad", StringComparison.OrdinalIgnoreCase) ||
                     key.Equals("ShowRct", StringComparison.OrdinalIgnoreCase) ||
                     key.Equals("Rotate", StringComparison.OrdinalIgnoreCase))
                 {
-                    if (!bool.TryParse(val, out maySo)) { ErrorCountPP();/* invalid bool */ }
+                    if (!bool.TryParse(val, out _)) { ErrorCountPP();/* invalid bool */ }
                     continue;
                 }
                 if (key.Equals("Themes", StringComparison.OrdinalIgnoreCase))
                 {
                     // Themes must be 0, 1 or 2, the theme index of every [theme, rotation] table.
-                    if (!int.TryParse(val, out ingeger3567) || ingeger3567 < 0 || ingeger3567 > 2) { ErrorCountPP();/* invalid Themes */ }
+                    if (!int.TryParse(val, out int theme) || theme < 0 || theme > 2) { ErrorCountPP();/* invalid Themes */ }
                     continue;
                 }
 
@@ -463,7 +461,7 @@ namespace LtmVew
                 // AreaX.Enabled=true|false
                 if (suffix.Equals("Enabled", StringComparison.OrdinalIgnoreCase))
                 {
-                    if (!bool.TryParse(val, out maySo)) { ErrorCountPP();/* invalid Enabled bool */ }
+                    if (!bool.TryParse(val, out _)) { ErrorCountPP();/* invalid Enabled bool */ }
                     continue;
                 }
 
