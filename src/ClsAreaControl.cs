@@ -26,7 +26,7 @@ namespace LtmVew
     public bool ShowPad = false;
     public bool ShowRct = false;
     public Rectangle[] rectPad = new Rectangle[8];
-    Rectangle ThisPnt;
+    Rectangle paintRect;
     public Point TitleShadowOffset { get; set; }=new Point(3, 3);
     public Brush TitleShadowBrush { get; set; }=Brushes.Gray;
     public int ScrollInterval { get; set; }=1;
@@ -87,12 +87,12 @@ namespace LtmVew
     }
     void OnPaint(object sender, PaintEventArgs e) {
       var g=e.Graphics;
-      // ThisPnt is recomputed on every paint, so wrapping follows the current size and rotation.
-      ThisPnt=DisplayRectangle;
+      // paintRect is recomputed on every paint, so wrapping follows the current size and rotation.
+      paintRect=DisplayRectangle;
       // Only 270 rotates. Width and height are swapped and the transform turns the drawing so
       // layout runs in the swapped frame; any other value draws unrotated.
       if(Rotate==270) {
-        ThisPnt=SwpRct(ThisPnt);
+        paintRect=SwpRct(paintRect);
         g.TranslateTransform(Width/2f, Height/2f);
         g.RotateTransform(270);
         g.TranslateTransform(-Height/2f, -Width/2f);
@@ -103,7 +103,7 @@ namespace LtmVew
       // When both outlines are shown, rectPad ends up with the padding rectangle's handles,
       // because the green block runs later.
       if(ShowRct) {
-        var rct = new Rectangle(0, 0, ThisPnt.Width-1, ThisPnt.Height-1);
+        var rct = new Rectangle(0, 0, paintRect.Width-1, paintRect.Height-1);
         using(var Pen=new Pen(Color.Red, 2)) {
           g.DrawRectangle(Pen, rct);
           using(var hatch=new HatchBrush(HatchStyle.DarkDownwardDiagonal, Color.FromArgb(128, Color.Red), Color.Transparent))
@@ -114,10 +114,10 @@ namespace LtmVew
       }
       if(ShowPad) {
         using(var Pen=new Pen(Color.Green, 2)) {
-          int PadWidth = ThisPnt.Width-Padding.Horizontal-1, PadHeigh=ThisPnt.Height-Padding.Vertical-1;
+          int PadWidth = paintRect.Width-Padding.Horizontal-1, PadHeight=paintRect.Height-Padding.Vertical-1;
           // The padding outline is drawn only when the inner area is more than 1 px each way.
-          if(PadWidth>1 && PadHeigh>1) {
-            var rect = new Rectangle(Padding.Left, Padding.Top, ThisPnt.Width-Padding.Horizontal, ThisPnt.Height-Padding.Vertical);
+          if(PadWidth>1 && PadHeight>1) {
+            var rect = new Rectangle(Padding.Left, Padding.Top, paintRect.Width-Padding.Horizontal, paintRect.Height-Padding.Vertical);
             g.DrawRectangle(Pen, rect);
             using(var hatch=new HatchBrush(HatchStyle.DarkDownwardDiagonal, Color.FromArgb(128, Color.Green), Color.Transparent))
               g.FillRectangle(hatch, rect);
@@ -133,7 +133,7 @@ namespace LtmVew
           FormatFlags=StringFormatFlags.DirectionRightToLeft
         };
         var font=TitleFont??Font;
-        var rectTitle=new RectangleF(Padding.Left, y, ThisPnt.Width-Padding.Horizontal, titleHeight);
+        var rectTitle=new RectangleF(Padding.Left, y, paintRect.Width-Padding.Horizontal, titleHeight);
         if(TitleShadow) {
           var shadowRect=new RectangleF(
               rectTitle.X+TitleShadowOffset.X,
@@ -159,11 +159,11 @@ namespace LtmVew
       int cnt=0;
       // Only lines that fit wholly above the bottom padding are drawn, and each line at most once
       // per paint.
-      while(ty+contentLineHeight<ThisPnt.Height-Padding.Bottom && contentLines.Count>0 && cnt<contentLines.Count) {
+      while(ty+contentLineHeight<paintRect.Height-Padding.Bottom && contentLines.Count>0 && cnt<contentLines.Count) {
         int idx = (scrollIndex+cnt)%contentLines.Count;
         string line = contentLines[idx];
         using(var brush=new SolidBrush(ForeColor)) {
-          var rectLine=new RectangleF(Padding.Left, ty, ThisPnt.Width-Padding.Horizontal, contentLineHeight);
+          var rectLine=new RectangleF(Padding.Left, ty, paintRect.Width-Padding.Horizontal, contentLineHeight);
           // The marker "\<>" splits the line into two equal halves, and "\><" pushes the two parts
           // to opposite edges. When both markers appear, "\<>" wins. Text after a second marker is
           // dropped.
@@ -175,7 +175,7 @@ namespace LtmVew
             if(SwapSplitParts) { var tmp=left; left=right; right=tmp; }
             if(sep=="\\<>") {
               // With an inner width of 400, each half is 200 px wide.
-              float halfWidth=(ThisPnt.Width-Padding.Horizontal)/2f;
+              float halfWidth=(paintRect.Width-Padding.Horizontal)/2f;
               var leftRect=new RectangleF(Padding.Left, ty, halfWidth, contentLineHeight);
               var rightRect=new RectangleF(Padding.Left+halfWidth, ty, halfWidth, contentLineHeight);
               using(var sfRight=new StringFormat {
@@ -198,9 +198,9 @@ namespace LtmVew
               // With inner width 300, lw 120 and rw 100, the gap is 80. If the parts are too wide,
               // the gap stays at 10 px and the text overflows. These strings are drawn at a point,
               // without wrapping or right-to-left format.
-              var spaceCount=Math.Max(ThisPnt.Width-Padding.Horizontal-totalWidth, 10f);
+              var gap=Math.Max(paintRect.Width-Padding.Horizontal-totalWidth, 10f);
               float xLeft=Padding.Left;
-              float xRight=Padding.Left+lw+spaceCount;
+              float xRight=Padding.Left+lw+gap;
               g.DrawString(left, Font, brush, new PointF(xLeft, ty));
               g.DrawString(right, Font, brush, new PointF(xRight, ty));
             }
@@ -219,13 +219,13 @@ namespace LtmVew
     void WrapText() {
       contentLines.Clear();
       titleLine=null;
-      if(string.IsNullOrEmpty(_text)||ThisPnt.Width<=0||ThisPnt.Height<=0) return;
+      if(string.IsNullOrEmpty(_text)||paintRect.Width<=0||paintRect.Height<=0) return;
       using(var g=CreateGraphics()) {
         var font=Font;
         var titleFont=TitleFont??font;
         using var sf=new StringFormat { FormatFlags=StringFormatFlags.MeasureTrailingSpaces, Trimming=StringTrimming.Word };
         sf.FormatFlags&=~StringFormatFlags.NoWrap;
-        int W=ThisPnt.Width-Padding.Horizontal;
+        int W=paintRect.Width-Padding.Horizontal;
         var lines=AutoInsertNewlines(_text, g, Font, W).Split(new[] { "\n" }, StringSplitOptions.None);
         int nStart=0;
         // The first line becomes the title even when it is empty.
@@ -247,7 +247,7 @@ namespace LtmVew
             // grows with line length.
             while(len>0) {
               var test=txt.Substring(0, len);
-              if(g.MeasureString(test, font, ThisPnt.Width-Padding.Horizontal, sf).Width<=ThisPnt.Width-Padding.Horizontal) break;
+              if(g.MeasureString(test, font, paintRect.Width-Padding.Horizontal, sf).Width<=paintRect.Width-Padding.Horizontal) break;
               len--;
             }
             // At least one character is taken, so a glyph wider than the area still moves the loop
@@ -280,7 +280,7 @@ namespace LtmVew
     }
     int MaxVisibleLines() {
       // Height 200 with no padding, a 30 px title and 17 px lines gives floor(170/17) = 10.
-      return (int)Math.Floor((ThisPnt.Height-Padding.Vertical-titleHeight)/contentLineHeight);
+      return (int)Math.Floor((paintRect.Height-Padding.Vertical-titleHeight)/contentLineHeight);
     }
     /// <summary>
     /// Under a right-to-left format Near is the right edge, so "Left" maps to Far.

@@ -128,49 +128,49 @@ namespace LtmVew
         public static ToolStripMenuItem InitMenuTimLuh(FrmMain parent)
         {
             var MnuTimZmn = new ToolStripMenuItem("זמני הלכה 🕒");
-            ComboBox ListAreas;
+            ComboBox ListPlaces;
             int i;
             // מקם
-            ListAreas = new ComboBox
+            ListPlaces = new ComboBox
             {
                 DropDownStyle = ComboBoxStyle.DropDownList
             };
-            ListAreas.Items.Clear();
+            ListPlaces.Items.Clear();
             // The bound is inclusive: entry 120's Len is the last index, so Len + 1 names are
             // listed, and list position equals the stored PlaceTim.
             for (i = 0; i <= parent.MYDAT.Tim[120].Len; i++)
-                ListAreas.Items.Add(parent.MYDAT.Tim[i].Nem);
+                ListPlaces.Items.Add(parent.MYDAT.Tim[i].Nem);
             // SelectedIndex is set before the handler is attached, so loading the stored value
             // does not run the licence check or save. PlaceTim must be a number within the list,
             // or this throws.
-            ListAreas.SelectedIndex = int.Parse(parent.config.PlaceTim);
-            var ToolStripList = new ToolStripControlHost(ListAreas);
+            ListPlaces.SelectedIndex = int.Parse(parent.config.PlaceTim);
+            var ToolStripList = new ToolStripControlHost(ListPlaces);
             MnuTimZmn.DropDownItems.Add(ToolStripList);
-            ListAreas.SelectedIndexChanged += (s, e) =>
+            ListPlaces.SelectedIndexChanged += (s, e) =>
             {
                 if (!ClsLicense.LicenseCheck("פג תוקף תקופת הניסיון. יש לרכוש רישיון להפעלת אפשרות זו.", "רישוי")) return;
                 // SelectedIndex is -1 when nothing is selected. The stored value is then kept, but
                 // the config is still saved and the display refreshed.
-                if (ListAreas.SelectedIndex >= 0)
-                    parent.config.PlaceTim = ListAreas.SelectedIndex.ToString();
+                if (ListPlaces.SelectedIndex >= 0)
+                    parent.config.PlaceTim = ListPlaces.SelectedIndex.ToString();
                 parent.config.Save();
                 parent.Rfrsh();
             };
-            var MyTim = new ComboBox
+            var ListDifTim = new ComboBox
             {
                 DropDownStyle = ComboBoxStyle.DropDownList
             };
-            MyTim.Items.AddRange(new string[] { "חורף", "קיץ: שעה 1", "קיץ: 2 שעות", "קיץ: 3 שעות" });
+            ListDifTim.Items.AddRange(new string[] { "חורף", "קיץ: שעה 1", "קיץ: 2 שעות", "קיץ: 3 שעות" });
             // The index equals the summer offset in hours, 0 to 3, and is stored as that number in
             // text. As above, the value is set before the handler is attached.
-            MyTim.SelectedIndex = int.Parse(parent.config.DifTim);
-            var ToolStrDif = new ToolStripControlHost(MyTim);
+            ListDifTim.SelectedIndex = int.Parse(parent.config.DifTim);
+            var ToolStrDif = new ToolStripControlHost(ListDifTim);
             MnuTimZmn.DropDownItems.Add(ToolStrDif);
-            MyTim.SelectedIndexChanged += (s, e) =>
+            ListDifTim.SelectedIndexChanged += (s, e) =>
             {
                 if (!ClsLicense.LicenseCheck("פג תוקף תקופת הניסיון. יש לרכוש רישיון להפעלת אפשרות זו.", "רישוי")) return;
-                if (MyTim.SelectedIndex >= 0)
-                    parent.config.DifTim = MyTim.SelectedIndex.ToString();
+                if (ListDifTim.SelectedIndex >= 0)
+                    parent.config.DifTim = ListDifTim.SelectedIndex.ToString();
                 parent.config.Save();
                 parent.Rfrsh();
             };
@@ -383,13 +383,13 @@ namespace LtmVew
             hostPanel.Controls.Add(lbl);
 
             // גובה/רוחב נאותים
-            var col = new ToolStripControlHost(hostPanel)
+            var host = new ToolStripControlHost(hostPanel)
             {
                 Margin = Padding.Empty,
                 AutoSize = false,
                 Size = hostPanel.PreferredSize
             };
-            return col;
+            return host;
         }
         public static void EditAre(FrmMain parent, object sender)
         {
@@ -398,7 +398,7 @@ namespace LtmVew
             // unboxing a null or non-int Tag throws here. Every case below writes into that area's
             // slots.
             int i = (int)((ToolStripItem)sender).Tag;
-            int jx = (int)parent.MnuEditAra.Tag;
+            int areaIdx = (int)parent.MnuEditAra.Tag;
             Font f;
             switch (i)
             {
@@ -408,18 +408,18 @@ namespace LtmVew
                     break;
 
                 case 1: // כותרת
-                    new FrmEditTitl(jx).ShowDialog(parent);
+                    new FrmEditTitl(areaIdx).ShowDialog(parent);
                     break;
 
                 case 2: // תוכן
-                    string title = parent.config.Areas[jx].Title;
-                    string txtFile = GetFileNameFromTopic(parent, jx);
+                    string title = parent.config.Areas[areaIdx].Title;
+                    string txtFile = GetFileNameFromTopic(parent, areaIdx);
                     if (txtFile != "unknown.txt")
                         new FrmEditFilTxt(txtFile, title).ShowDialog();
                     break;
 
                 case 3: // צבע רקע:
-                    using (var colorDlg = new ColorArgbDialog(parent.GetColArea(jx, "B"), $"צבע רקע - {Defaults.Titles[jx]}"))
+                    using (var colorDlg = new ColorArgbDialog(parent.GetColArea(areaIdx, "B"), $"צבע רקע - {Defaults.Titles[areaIdx]}"))
                     {
                         if (colorDlg.ShowDialog() == DialogResult.OK)
                         {
@@ -427,51 +427,51 @@ namespace LtmVew
                             // The colour is written as AARRGGBB hex, e.g. opaque red gives
                             // "FFFF0000".
                             string hex = $"{col.A:X2}{col.R:X2}{col.G:X2}{col.B:X2}";
-                            SetAreaColorNow(parent, jx, "B", hex);
+                            SetAreaColorNow(parent, areaIdx, "B", hex);
                         }
                     }
                     break;
 
                 case 4: // צבע כותרת
-                    using (var colorDlg = new ColorArgbDialog(parent.GetColArea(jx, "T"), $"צבע כותרת - {Defaults.Titles[jx]}"))
+                    using (var colorDlg = new ColorArgbDialog(parent.GetColArea(areaIdx, "T"), $"צבע כותרת - {Defaults.Titles[areaIdx]}"))
                     {
                         if (colorDlg.ShowDialog() == DialogResult.OK)
                         {
                             Color col = colorDlg.ResultColor;
                             string hex = $"{col.A:X2}{col.R:X2}{col.G:X2}{col.B:X2}";
-                            SetAreaColorNow(parent, jx, "T", hex);
+                            SetAreaColorNow(parent, areaIdx, "T", hex);
                         }
                     }
                     break;
 
                 case 5: // צבע תוכן
-                    using (var colorDlg = new ColorArgbDialog(parent.GetColArea(jx, "F"), $"צבע תוכן - {Defaults.Titles[jx]}"))
+                    using (var colorDlg = new ColorArgbDialog(parent.GetColArea(areaIdx, "F"), $"צבע תוכן - {Defaults.Titles[areaIdx]}"))
                     {
                         if (colorDlg.ShowDialog() == DialogResult.OK)
                         {
                             Color col = colorDlg.ResultColor;
                             string hex = $"{col.A:X2}{col.R:X2}{col.G:X2}{col.B:X2}";
-                            SetAreaColorNow(parent, jx, "F", hex);
+                            SetAreaColorNow(parent, areaIdx, "F", hex);
                         }
                     }
                     break;
 
                 case 6: // גופן כותרת
-                    FD.Font = parent.GetFontArea(jx, "T");
+                    FD.Font = parent.GetFontArea(areaIdx, "T");
                     // The dialog result is ignored. On Cancel, FD.Font keeps the font set just
                     // above, so the same font is written back unchanged.
                     FD.ShowDialog();
                     f = FD.Font;
                     // Stored as "Name|size|Style". The size uses the invariant culture so the
                     // decimal mark is always '.', e.g. "David|12.5|Bold, Italic".
-                    SetAreaFontNow(parent, jx, "T", $"{f.Name}|{f.SizeInPoints.ToString(CultureInfo.InvariantCulture)}|{f.Style}");
+                    SetAreaFontNow(parent, areaIdx, "T", $"{f.Name}|{f.SizeInPoints.ToString(CultureInfo.InvariantCulture)}|{f.Style}");
                     break;
 
                 case 7: // גופן תוכן
-                    FD.Font = parent.GetFontArea(jx, "F");
+                    FD.Font = parent.GetFontArea(areaIdx, "F");
                     FD.ShowDialog();
                     f = FD.Font;
-                    SetAreaFontNow(parent, jx, "F", $"{f.Name}|{f.SizeInPoints.ToString(CultureInfo.InvariantCulture)}|{f.Style}");
+                    SetAreaFontNow(parent, areaIdx, "F", $"{f.Name}|{f.SizeInPoints.ToString(CultureInfo.InvariantCulture)}|{f.Style}");
                     break;
 
                 case 8: // אפס איזור
@@ -484,36 +484,36 @@ namespace LtmVew
             parent.config.Save();
             DisplayConfigManager.Current = parent.config;
             parent.Rfrsh();
-            parent.Scrl[jx].Invalidate();
+            parent.Scrl[areaIdx].Invalidate();
         }
         static void RestAre(FrmMain parent)
         {
             // Uses the area chosen for the menu. If there is none, it uses the area under the
             // mouse.
-            int jx = parent.MnuEditAra.Tag is int t ? t : GetAreaNumXY(parent, parent.PointToClient(Control.MousePosition));
+            int areaIdx = parent.MnuEditAra.Tag is int t ? t : GetAreaNumXY(parent, parent.PointToClient(Control.MousePosition));
             // Only indexes 0..10 exist, matching the 11 rectangles checked by GetAreaNumXY.
-            if (jx < 0 || jx >= 11) return;
+            if (areaIdx < 0 || areaIdx >= 11) return;
 
             // Only the slot for the current theme and rotation is reset; other themes and the
             // other orientation keep their values. Defaults are indexed [theme, rotation, area].
-            int vek = parent.config.Themes;
+            int themeIdx = parent.config.Themes;
             int rotateIdx = parent.config.Rotate ? 1 : 0;
 
             // 1) צבעים
-            parent.config.Areas[jx].RekaColorTR[vek, rotateIdx] = Defaults.RekaColorTR[vek, rotateIdx, jx];
+            parent.config.Areas[areaIdx].RekaColorTR[themeIdx, rotateIdx] = Defaults.RekaColorTR[themeIdx, rotateIdx, areaIdx];
 
             // 2) כותרת
-            parent.config.Areas[jx].Title = Defaults.Titles[jx];
+            parent.config.Areas[areaIdx].Title = Defaults.Titles[areaIdx];
 
             // 3) גופנים ופאדינגים
-            parent.config.Areas[jx].TitleFontTR[vek, rotateIdx] = Defaults.TitleFontTR[vek, rotateIdx, jx];
-            parent.config.Areas[jx].TitleColorTR[vek, rotateIdx] = Defaults.TitleColorTR[vek, rotateIdx, jx];
-            parent.config.Areas[jx].ContentFontTR[vek, rotateIdx] = Defaults.ContentFontTR[vek, rotateIdx, jx];
-            parent.config.Areas[jx].ContentColorTR[vek, rotateIdx] = Defaults.ContentColorTR[vek, rotateIdx, jx];
-            parent.config.Areas[jx].PAD[vek, rotateIdx] = Defaults.PADS[vek, rotateIdx, jx];
+            parent.config.Areas[areaIdx].TitleFontTR[themeIdx, rotateIdx] = Defaults.TitleFontTR[themeIdx, rotateIdx, areaIdx];
+            parent.config.Areas[areaIdx].TitleColorTR[themeIdx, rotateIdx] = Defaults.TitleColorTR[themeIdx, rotateIdx, areaIdx];
+            parent.config.Areas[areaIdx].ContentFontTR[themeIdx, rotateIdx] = Defaults.ContentFontTR[themeIdx, rotateIdx, areaIdx];
+            parent.config.Areas[areaIdx].ContentColorTR[themeIdx, rotateIdx] = Defaults.ContentColorTR[themeIdx, rotateIdx, areaIdx];
+            parent.config.Areas[areaIdx].PAD[themeIdx, rotateIdx] = Defaults.PADS[themeIdx, rotateIdx, areaIdx];
 
             // 4) קבצי תוכן
-            if (parent.AreaFileInfo.TryGetValue(jx, out var info))
+            if (parent.AreaFileInfo.TryGetValue(areaIdx, out var info))
             {
                 string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, info.FileName);
                 // The content file is overwritten without a backup. A null default becomes an
@@ -523,21 +523,21 @@ namespace LtmVew
             }
 
             // 5) תמונת רקע
-            var area = parent.config.Areas[jx];
+            var area = parent.config.Areas[areaIdx];
             // Sized 3 x 2 to match themes 0..2 and rotation 0..1 used as indexes everywhere in
             // this class.
             if (area.ImageTR == null)
                 area.ImageTR = new string[3, 2];
 
             // מנקה ID נוכחי
-            area.ImageTR[vek, rotateIdx] = null;
+            area.ImageTR[themeIdx, rotateIdx] = null;
 
             parent.config.Save();
             parent.Rfrsh();
         }
         static void SlctImg(FrmMain parent)
         {
-            int jx = parent.MnuEditAra.Tag is int t ? t : GetAreaNumXY(parent, parent.PointToClient(Control.MousePosition));
+            int areaIdx = parent.MnuEditAra.Tag is int t ? t : GetAreaNumXY(parent, parent.PointToClient(Control.MousePosition));
             using (var ofd = new OpenFileDialog
             {
                 Title = "בחר תמונה (מומלץ PNG)",
@@ -553,16 +553,16 @@ namespace LtmVew
                 string imgDir = Path.Combine(baseDir, "Images");
                 Directory.CreateDirectory(imgDir);
 
-                int vek = parent.config.Themes;
+                int themeIdx = parent.config.Themes;
                 // Clamps the theme to 0..2 so the file name and the array index stay in range.
-                if (vek < 0) vek = 0; if (vek >= 3) vek = 2;
+                if (themeIdx < 0) themeIdx = 0; if (themeIdx >= 3) themeIdx = 2;
                 int rotateIdx = parent.config.Rotate ? 1 : 0;
                 string ext = Path.GetExtension(src);
                 if (string.IsNullOrEmpty(ext)) ext = ".png";
                 // One file per area, theme and rotation. For example, area 4, theme 1, rotated,
                 // source ".jpg" gives "04-T1-R1.jpg"; picking again for the same slot overwrites
                 // it.
-                string name = $"{jx:D2}-T{vek}-R{rotateIdx}{ext}";
+                string name = $"{areaIdx:D2}-T{themeIdx}-R{rotateIdx}{ext}";
                 string dstPhys = Path.Combine(imgDir, name);
                 // העתקה לקובץ ביעד (רק אם שונה מהמקור)
                 string srcFull = Path.GetFullPath(src);
@@ -585,7 +585,7 @@ namespace LtmVew
                 // dstPhys.
                 string savedID = Path.Combine("Images", name);
                 // עדכון הקונפיג פר מצב וערכת נושא
-                parent.config.Areas[jx].ImageTR[vek, rotateIdx] = savedID;
+                parent.config.Areas[areaIdx].ImageTR[themeIdx, rotateIdx] = savedID;
                 // שמירה מיידית
                 parent.config.Save();
 
@@ -604,10 +604,10 @@ namespace LtmVew
         }
         public static int GetAreaNumXY(FrmMain parent, Point p)
         {
-            int rotateIdx2 = parent.config.Rotate ? 1 : 0;  // 0=רגיל, 1=סובב
+            int rotateIdx = parent.config.Rotate ? 1 : 0;  // 0=רגיל, 1=סובב
             // The first rectangle that contains the point wins. The result is -1 when none does.
             for (int i = 0; i < 11; i++)
-                if (parent.rcts[rotateIdx2, i].Contains(p))
+                if (parent.rcts[rotateIdx, i].Contains(p))
                     return i;
             return -1;
         }

@@ -183,11 +183,11 @@ namespace LtmVew
             {
                 if (e.KeyCode == Keys.Return)
                 {
-                    var  OK = CommitHexIfValid();
+                    var ok = CommitHexIfValid();
                     e.Handled = true;
                     // Swallowed so the box neither beeps nor takes the Enter key itself.
                     e.SuppressKeyPress = true; // למנוע צליל/ירידת שורה בטקסטבוקס
-                    if (!OK)
+                    if (!ok)
                     {
                         System.Media.SystemSounds.Beep.Play();
                         return;
@@ -298,7 +298,7 @@ namespace LtmVew
             int btnsY = chkReturnAlpha.Bottom + 16;
             ClientSize = new Size(rightMost + M, btnsY + 48);
 
-            // P1: ישר בלייאאוט (במרכאות: בגלל RTL, ה-Cancel יגיע שמאלית)
+            // ישר בלייאאוט (במרכאות: בגלל RTL, ה-Cancel יגיע שמאלית)
             int btnsSpanW = btnOk.Width + 10 + btnCancel.Width;  // שני כפתורים + רווח
             int btnsStartX = (ClientSize.Width - btnsSpanW) / 2; // מיישר למרכז הצ'יילד
             btnOk.Left = btnsStartX;
@@ -334,17 +334,16 @@ namespace LtmVew
             txtHex.Enter += (s, e) => txtHex.BeginInvoke(() => txtHex.SelectAll());
 
 
-            // משתנה עזר מאחורי הפונקציה (בתוך ה-InitializeUi אפשר גם כלוקל)
-            bool _hexSelectArm = false;
+            bool hexSelectArm = false;
 
-            txtHex.MouseDown += (s, e) => { if (e.Button == MouseButtons.Left) _hexSelectArm = true; };
+            txtHex.MouseDown += (s, e) => { if (e.Button == MouseButtons.Left) hexSelectArm = true; };
             txtHex.MouseUp += (s, e) =>
             {
                 // A plain click selects everything. A drag that made its own selection is left
                 // alone.
-                if (e.Button == MouseButtons.Left && _hexSelectArm && txtHex.SelectionLength == 0)
+                if (e.Button == MouseButtons.Left && hexSelectArm && txtHex.SelectionLength == 0)
                     txtHex.SelectAll();
-                _hexSelectArm = false;
+                hexSelectArm = false;
             };
 
 

@@ -117,9 +117,9 @@ namespace LtmVew
                 c.ContextMenuStrip = ctm;
             }
             //************************
-            MouseDown += new System.Windows.Forms.MouseEventHandler(this.SetStatus_MouseDown);
-            MouseMove += new System.Windows.Forms.MouseEventHandler(this.SetStatus_MouseMove);
-            MouseUp += new System.Windows.Forms.MouseEventHandler(this.SetStatus_MouseUp);
+            MouseDown += Drag_MouseDown;
+            MouseMove += Drag_MouseMove;
+            MouseUp += Drag_MouseUp;
             // The form itself is passed too, so its own mouse events run each handler twice. The
             // second MouseMove sees a zero delta because the first already reset mouseOffset.
             EnableDrag(this); //  <-- applied to the form itself
@@ -168,9 +168,9 @@ namespace LtmVew
             // Only apply to non-excluded types
             if (!excludedTypes.Contains(ctrl.GetType()))
             {
-                ctrl.MouseDown += new System.Windows.Forms.MouseEventHandler(this.SetStatus_MouseDown);
-                ctrl.MouseMove += new System.Windows.Forms.MouseEventHandler(this.SetStatus_MouseMove);
-                ctrl.MouseUp += new System.Windows.Forms.MouseEventHandler(this.SetStatus_MouseUp);
+                ctrl.MouseDown += Drag_MouseDown;
+                ctrl.MouseMove += Drag_MouseMove;
+                ctrl.MouseUp += Drag_MouseUp;
             }
 
             // Always recurse into children, so nested panels/buttons can be reached.
@@ -186,7 +186,7 @@ namespace LtmVew
 
 
 
-        private void SetStatus_MouseDown(object sender, MouseEventArgs e)
+        private void Drag_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -198,7 +198,7 @@ namespace LtmVew
         }
 
 
-        private void SetStatus_MouseMove(object sender, MouseEventArgs e)
+        private void Drag_MouseMove(object sender, MouseEventArgs e)
         {
             if (isMouseDown)
             {
@@ -214,7 +214,7 @@ namespace LtmVew
         }
 
 
-        private void SetStatus_MouseUp(object sender, MouseEventArgs e)
+        private void Drag_MouseUp(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
                 isMouseDown = false;

@@ -12,7 +12,7 @@ namespace LtmVew
     public class FrmEditFilTxt : Form
     {
         private readonly string filePath;
-        private readonly TextBox textBox1 = new TextBox();
+        private readonly TextBox textBoxContent = new TextBox();
         private readonly Button BtnSave = new Button();
 
 
@@ -25,15 +25,15 @@ namespace LtmVew
         {
             SuspendLayout();
             // 
-            // textBox1
+            // textBoxContent
             // 
-            textBox1.Dock = DockStyle.Fill;
-            textBox1.Location = new System.Drawing.Point(0, 0);
-            textBox1.Multiline = true;
-            textBox1.Name = "textBox1";
-            textBox1.ScrollBars = ScrollBars.Both;
-            textBox1.Size = new System.Drawing.Size(800, 450);
-            textBox1.TabIndex = 0;
+            textBoxContent.Dock = DockStyle.Fill;
+            textBoxContent.Location = new System.Drawing.Point(0, 0);
+            textBoxContent.Multiline = true;
+            textBoxContent.Name = "textBoxContent";
+            textBoxContent.ScrollBars = ScrollBars.Both;
+            textBoxContent.Size = new System.Drawing.Size(800, 450);
+            textBoxContent.TabIndex = 0;
             // 
             // BtnSave
             // 
@@ -50,10 +50,10 @@ namespace LtmVew
             AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
             ClientSize = new System.Drawing.Size(800, 450);
-            // BtnSave is added before textBox1, so it sits in front of the fill-docked text box
+            // BtnSave is added before textBoxContent, so it sits in front of the fill-docked text box
             // instead of under it.
             Controls.Add(BtnSave);
-            Controls.Add(textBox1);
+            Controls.Add(textBoxContent);
             FormBorderStyle = FormBorderStyle.Fixed3D;
             Name = "FrmEditContent";
             RightToLeft = RightToLeft.Yes;
@@ -78,11 +78,11 @@ namespace LtmVew
                 {
                     // Reading and saving both use UTF-8, so Hebrew text round-trips. WriteAllText
                     // with Encoding.UTF8 also writes a byte-order mark.
-                    textBox1.Text = File.ReadAllText(path, System.Text.Encoding.UTF8);
+                    textBoxContent.Text = File.ReadAllText(path, System.Text.Encoding.UTF8);
                 }
                 else
                 {
-                    textBox1.Text = "";
+                    textBoxContent.Text = "";
                 }
             }
             catch (Exception ex)
@@ -93,12 +93,12 @@ namespace LtmVew
             }
             // KeyPreview lets the Escape handler see keys pressed while the text box has focus.
             KeyPreview = true;
-            textBox1.Multiline = true;
+            textBoxContent.Multiline = true;
             // Keeps Enter inserting a new line in the content.
-            textBox1.AcceptsReturn = true;
+            textBoxContent.AcceptsReturn = true;
             // Replaces the Both setting above. WordWrap stays at its default, so lines wrap and a
             // horizontal bar would not be used.
-            textBox1.ScrollBars = ScrollBars.Vertical;
+            textBoxContent.ScrollBars = ScrollBars.Vertical;
         }
 
 
@@ -110,7 +110,7 @@ namespace LtmVew
         {
             try
             {
-                File.WriteAllText(filePath, textBox1.Text, System.Text.Encoding.UTF8);
+                File.WriteAllText(filePath, textBoxContent.Text, System.Text.Encoding.UTF8);
                 DialogResult = DialogResult.OK;
                 Close();
             }

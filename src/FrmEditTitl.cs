@@ -16,19 +16,19 @@ namespace LtmVew
         private Point mouseOffset;
 
         private DisplayConfig config = new DisplayConfig();
-        private readonly TextBox textBoxPlaceName = new TextBox();
+        private readonly TextBox textBoxTitle = new TextBox();
         private readonly Label lblName = new Label();
 
         readonly int sizTtl = 36;
 
 
         /// <summary>
-        /// initialText is an index into config.Areas and Defaults.Titles, and must be valid for
+        /// areaIdx is an index into config.Areas and Defaults.Titles, and must be valid for
         /// both.
         /// </summary>
-        public FrmEditTitl(int initialText)
+        public FrmEditTitl(int areaIdx)
         {
-            indx = initialText;
+            indx = areaIdx;
             //-------------
             config.Load();
             config = DisplayConfigManager.Current;
@@ -80,7 +80,7 @@ namespace LtmVew
         /// </summary>
         void RfrshStt()
         {
-            config.Areas[indx].Title = textBoxPlaceName.Text;
+            config.Areas[indx].Title = textBoxTitle.Text;
             config.Save();
             DisplayConfigManager.Current = config;
             FrmMain.Instance.Rfrsh();
@@ -141,31 +141,31 @@ namespace LtmVew
         void SetControls()
         {
             Font f = new Font("David", 12F, FontStyle.Bold);
-            textBoxPlaceName.Top = sizTtl * 2;
-            textBoxPlaceName.Text = config.Areas[indx].Title;
-            textBoxPlaceName.Width = (int)(Width * 0.6);
+            textBoxTitle.Top = sizTtl * 2;
+            textBoxTitle.Text = config.Areas[indx].Title;
+            textBoxTitle.Width = (int)(Width * 0.6);
             // lblName is only sized further down, so this centring uses the width it has before
             // then.
-            textBoxPlaceName.Left = (Width - (textBoxPlaceName.Width + lblName.Width)) / 2;
-            textBoxPlaceName.TextAlign = HorizontalAlignment.Center;
-            textBoxPlaceName.Font = f;
-            Controls.Add(textBoxPlaceName);
+            textBoxTitle.Left = (Width - (textBoxTitle.Width + lblName.Width)) / 2;
+            textBoxTitle.TextAlign = HorizontalAlignment.Center;
+            textBoxTitle.Font = f;
+            Controls.Add(textBoxTitle);
 
-            textBoxPlaceName.DoubleClick += (s, be) =>
+            textBoxTitle.DoubleClick += (s, be) =>
             {
                 // Double-click toggles area 3 between its default title and a fixed alternative.
                 // Every other area is reset to its default.
-                if (textBoxPlaceName.Text == Defaults.Titles[indx] && indx == 3)
+                if (textBoxTitle.Text == Defaults.Titles[indx] && indx == 3)
                 {
-                    textBoxPlaceName.Text = "קהילת הדוגמה";
+                    textBoxTitle.Text = "קהילת הדוגמה";
                 }
                 else
                 {
-                    textBoxPlaceName.Text = Defaults.Titles[indx];
+                    textBoxTitle.Text = Defaults.Titles[indx];
                 }
                 RfrshStt();
             };
-            textBoxPlaceName.KeyDown += (s, k) =>
+            textBoxTitle.KeyDown += (s, k) =>
             {
                 if (k.KeyCode == Keys.Return)
                 {
@@ -183,8 +183,8 @@ namespace LtmVew
             lblName.RightToLeft = RightToLeft.Yes;
             lblName.AutoSize = true;
             lblName.Width = Width / 4;
-            lblName.Top = textBoxPlaceName.Top + 3;
-            lblName.Left = textBoxPlaceName.Right;
+            lblName.Top = textBoxTitle.Top + 3;
+            lblName.Left = textBoxTitle.Right;
             lblName.Font = f;
             Controls.Add(lblName);
 

@@ -55,7 +55,7 @@ namespace LtmVew
         }
 
         /// <summary>Paints each tile's background colour, then its image stretched over it.</summary>
-        void bj(object? sender, PaintEventArgs e)
+        void PaintAreas(object? sender, PaintEventArgs e)
         {
             int rot = config.Rotate ? 1 : 0;
             for (int i = 0; i < 11; i++)

@@ -87,7 +87,7 @@ namespace LtmVew
             // exe, not into the install folder.
             EnsureAppInstalled();
             EnsureAllContentFiles();
-            Paint += bj;
+            Paint += PaintAreas;
             Instance = this;
             config.Load();
             // The field is replaced right after Load, so later reads and saves go through
@@ -346,7 +346,7 @@ namespace LtmVew
             if (lastHour != DateTime.Now.Hour) { lastHour = DateTime.Now.Hour; full = true; MYDAT = new Dat(); }
             List<string> ls;
             string txtString;
-            string pathx;
+            string path;
             DateTime now = DateTime.Now;
             string time = now.ToString("HH:mm:ss");
             // int.Parse throws if PlaceTim or DifTim is not an integer string, and this runs on
@@ -362,8 +362,8 @@ namespace LtmVew
                 string fileName = AreaFileInfo.TryGetValue(i, out var info) ? info.FileName : "";
                 // Tiles with no entry in AreaFileInfo get an empty path. File.Exists("") is false,
                 // so their text is empty.
-                pathx = !string.IsNullOrEmpty(fileName) ? Path.Combine(Application.StartupPath, fileName) : "";
-                txtString = string.Join("\n", File.Exists(pathx) ? File.ReadAllLines(pathx) : Array.Empty<string>());
+                path = !string.IsNullOrEmpty(fileName) ? Path.Combine(Application.StartupPath, fileName) : "";
+                txtString = string.Join("\n", File.Exists(path) ? File.ReadAllLines(path) : Array.Empty<string>());
                 switch (i)
                 {
                     case 0:
@@ -466,7 +466,7 @@ namespace LtmVew
             if (lastHour != DateTime.Now.Hour) { lastHour = DateTime.Now.Hour; full = true; }
             List<string> ls;
             string txtString;
-            string pathx;
+            string path;
             DateTime now = DateTime.Now;
             string time = now.ToString("HH:mm:ss");
             MYDAT.Place = int.Parse(config.PlaceTim);
@@ -474,8 +474,8 @@ namespace LtmVew
             for (int i = 0; i < 11; i++)
             {
                 string fileName = AreaFileInfo.TryGetValue(i, out var info) ? info.FileName : "";
-                pathx = !string.IsNullOrEmpty(fileName) ? Path.Combine(Application.StartupPath, fileName) : "";
-                txtString = string.Join("\n", File.Exists(pathx) ? File.ReadAllLines(pathx) : Array.Empty<string>());
+                path = !string.IsNullOrEmpty(fileName) ? Path.Combine(Application.StartupPath, fileName) : "";
+                txtString = string.Join("\n", File.Exists(path) ? File.ReadAllLines(path) : Array.Empty<string>());
                 switch (i)
                 {
                     case 0:

@@ -34,7 +34,7 @@ namespace LtmVew
     }
     void ShowTimeZone(){
       var tz=TimeZoneInfo.Local;
-      var Info=new Label{
+      var info=new Label{
         AutoSize=true,
         Font=new Font("Microsoft Sans Serif", 15.75f, FontStyle.Bold, GraphicsUnit.Point, 177),
         Location=new Point(25,100),
@@ -44,9 +44,9 @@ namespace LtmVew
         TabIndex=0,
         Text="34512353"
       };
-      Controls.Add(Info);
+      Controls.Add(info);
       // The offset is the one now, so a UTC+2 zone shows 03:00:00 while summer time is in effect.
-      Info.Text=(TimeZoneInfo.Local?.ToString()??"")+"\n"+
+      info.Text=(TimeZoneInfo.Local?.ToString()??"")+"\n"+
         $"אזור זמן נוכחי: {tz.DisplayName}\n"+
         $"האם משתמשים בשעון קיץ באזור זה? {(tz.SupportsDaylightSavingTime?"כן":"לא")}\n"+
         $"האם עכשיו זמן קיץ? {(tz.IsDaylightSavingTime(DateTime.Now)?"כן":"לא")}\n"+

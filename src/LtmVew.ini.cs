@@ -113,20 +113,20 @@ namespace LtmVew
                 // as a malformed "AreaN=" line.
                 area.Title = Defaults.Titles[a];
 
-                // The outer counter walks the first dimension (3 entries) and the inner one the
-                // second (2 entries). This matches DisplayArea's [theme, rot] layout and the first
-                // two dimensions of the Defaults tables.
-                for (int rot = 0; rot < 3; rot++)
+                // The outer counter walks the themes and the inner one the rotations, matching
+                // DisplayArea's [theme, rot] layout and the first two dimensions of the Defaults
+                // tables.
+                for (int t = 0; t < 3; t++)
                 {
-                    for (int t = 0; t < 2; t++)
+                    for (int r = 0; r < 2; r++)
                     {
-                        area.PAD[rot, t] = Defaults.PADS[rot, t, a];
-                        area.TitleColorTR[rot, t] = Defaults.TitleColorTR[rot, t, a];
-                        area.ContentColorTR[rot, t] = Defaults.ContentColorTR[rot, t, a];
-                        area.RekaColorTR[rot, t] = Defaults.RekaColorTR[rot, t, a];
-                        area.TitleFontTR[rot, t] = Defaults.TitleFontTR[rot, t, a];
-                        area.ContentFontTR[rot, t] = Defaults.ContentFontTR[rot, t, a];
-                        area.ImageTR[rot, t] = Defaults.ImagesTR[rot, t, a];
+                        area.PAD[t, r] = Defaults.PADS[t, r, a];
+                        area.TitleColorTR[t, r] = Defaults.TitleColorTR[t, r, a];
+                        area.ContentColorTR[t, r] = Defaults.ContentColorTR[t, r, a];
+                        area.RekaColorTR[t, r] = Defaults.RekaColorTR[t, r, a];
+                        area.TitleFontTR[t, r] = Defaults.TitleFontTR[t, r, a];
+                        area.ContentFontTR[t, r] = Defaults.ContentFontTR[t, r, a];
+                        area.ImageTR[t, r] = Defaults.ImagesTR[t, r, a];
                     }
                 }
 
