@@ -38,7 +38,7 @@ namespace LtmVew
         private static void Emit3D(StringBuilder sb, DisplayConfig cfg, string name, Func<DisplayArea, int, int, string> get)
         {
             sb.AppendLine("public static readonly string[,,] " + name + " = new string[FMain.RKAIM, ROT_COUNT, CGlobals.AREA_COUNT]{");
-            for (int rkaim = 0; rkaim < 3; rkaim++)
+            for (int rkaim = 0; rkaim < ClsGlobals.RKAIM; rkaim++)
             {
                 sb.Append("            {");
                 AppendRow(sb, cfg, name, get, rkaim, rotOuter: 0);
@@ -54,7 +54,7 @@ namespace LtmVew
         private static void AppendRow(StringBuilder sb, DisplayConfig cfg, string name, Func<DisplayArea, int, int, string> get, int rkaim, int rotOuter)
         {
             sb.Append('{');
-            for (int area = 0; area < 11; area++)
+            for (int area = 0; area < ClsGlobals.AREA_COUNT; area++)
             {
                 var a = cfg.Areas[area];
                 string v = a == null ? "" : (get(a, rkaim, rotOuter) ?? "");

@@ -492,7 +492,7 @@ namespace LtmVew
             // mouse.
             int areaIdx = parent.MnuEditAra.Tag is int t ? t : GetAreaNumXY(parent, parent.PointToClient(Control.MousePosition));
             // Only indexes 0..10 exist, matching the 11 rectangles checked by GetAreaNumXY.
-            if (areaIdx < 0 || areaIdx >= 11) return;
+            if (areaIdx < 0 || areaIdx >= ClsGlobals.AREA_COUNT) return;
 
             // Only the slot for the current theme and rotation is reset; other themes and the
             // other orientation keep their values. Defaults are indexed [theme, rotation, area].
@@ -527,7 +527,7 @@ namespace LtmVew
             // Sized 3 x 2 to match themes 0..2 and rotation 0..1 used as indexes everywhere in
             // this class.
             if (area.ImageTR == null)
-                area.ImageTR = new string[3, 2];
+                area.ImageTR = new string[ClsGlobals.RKAIM, 2];
 
             // מנקה ID נוכחי
             area.ImageTR[themeIdx, rotateIdx] = null;
@@ -555,7 +555,7 @@ namespace LtmVew
 
                 int themeIdx = parent.config.Themes;
                 // Clamps the theme to 0..2 so the file name and the array index stay in range.
-                if (themeIdx < 0) themeIdx = 0; if (themeIdx >= 3) themeIdx = 2;
+                if (themeIdx < 0) themeIdx = 0; if (themeIdx >= ClsGlobals.RKAIM) themeIdx = 2;
                 int rotateIdx = parent.config.Rotate ? 1 : 0;
                 string ext = Path.GetExtension(src);
                 if (string.IsNullOrEmpty(ext)) ext = ".png";
@@ -606,7 +606,7 @@ namespace LtmVew
         {
             int rotateIdx = parent.config.Rotate ? 1 : 0;  // 0=רגיל, 1=סובב
             // The first rectangle that contains the point wins. The result is -1 when none does.
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < ClsGlobals.AREA_COUNT; i++)
                 if (parent.rcts[rotateIdx, i].Contains(p))
                     return i;
             return -1;
@@ -646,7 +646,7 @@ namespace LtmVew
         public static void SetTheme(FrmMain parent, int themeIndex)
         {
             // Only three themes exist; other indexes are ignored.
-            if (themeIndex < 0 || themeIndex >= 3) return;
+            if (themeIndex < 0 || themeIndex >= ClsGlobals.RKAIM) return;
             parent.config.Themes = themeIndex;
             // שומרים קונפיג + רענון
             parent.config.Save();

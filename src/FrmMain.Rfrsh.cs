@@ -22,7 +22,7 @@ namespace LtmVew
             ContextMenuStrip = ClsMnu.Build(this);
             ContextMenuStrip.Opened += (s, e) => _menuOpen = true;
             ContextMenuStrip.Closed += (s, e) => _menuOpen = false;
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < ClsGlobals.AREA_COUNT; i++)
             {
                 Scrl[i].Bounds = rcts[rot, i];
                 Scrl[i].Tag = i;
@@ -58,7 +58,7 @@ namespace LtmVew
         void PaintAreas(object? sender, PaintEventArgs e)
         {
             int rot = config.Rotate ? 1 : 0;
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < ClsGlobals.AREA_COUNT; i++)
             {
                 using (var brush = new SolidBrush(GetColArea(i, "B")))
                     e.Graphics.FillRectangle(brush, rcts[rot, i]);

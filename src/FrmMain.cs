@@ -25,15 +25,15 @@ namespace LtmVew
         private Point _dragStart;
         private Padding _padStart;
         public static FrmMain Instance { get; private set; }
-        public readonly Rectangle[,] rcts = new Rectangle[2, 11];
+        public readonly Rectangle[,] rcts = new Rectangle[2, ClsGlobals.AREA_COUNT];
         public DisplayConfig config = new DisplayConfig();
-        public ClsAreaControl[] Scrl = new ClsAreaControl[11];
-        private static readonly Image?[] images = new Image?[11];
+        public ClsAreaControl[] Scrl = new ClsAreaControl[ClsGlobals.AREA_COUNT];
+        private static readonly Image?[] images = new Image?[ClsGlobals.AREA_COUNT];
         /// <summary>
         /// Per-layout image maps indexed [rotate 0..1, theme 0..2]. BuildResRkas fills all six on
         /// first use.
         /// </summary>
-        private readonly Dictionary<string, Image>[,] resRkas = new Dictionary<string, Image>[2, 3];
+        private readonly Dictionary<string, Image>[,] resRkas = new Dictionary<string, Image>[2, ClsGlobals.RKAIM];
         private bool _winDragActive;
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         /// <summary>
@@ -251,12 +251,12 @@ namespace LtmVew
             int Themes = config.Themes;
             // Themes is clamped to 0..2 to index the 3-wide theme dimension. Example: 5 becomes 2
             // and -1 becomes 0.
-            if (Themes < 0) Themes = 0; if (Themes >= 3) Themes = 2;
+            if (Themes < 0) Themes = 0; if (Themes >= ClsGlobals.RKAIM) Themes = 2;
             int rot = config.Rotate ? 1 : 0;
             // Checking only [0,0] is enough because BuildResRkas fills every slot in one pass.
             if (resRkas[0, 0] == null) BuildResRkas();
             var resMap = resRkas[rot, Themes];
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < ClsGlobals.AREA_COUNT; i++)
             {
                 string resKey = "img" + i;
                 // Reset first so a tile with neither a resource image nor a loadable user image
@@ -307,7 +307,7 @@ namespace LtmVew
         /// </summary>
         private void InitDisplayControls()
         {
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < ClsGlobals.AREA_COUNT; i++)
             {
                 //remove existing
                 if (Scrl[i] != null)
@@ -471,7 +471,7 @@ namespace LtmVew
             string time = now.ToString("HH:mm:ss");
             MYDAT.Place = int.Parse(config.PlaceTim);
             MYDAT.DifTim = int.Parse(config.DifTim);
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < ClsGlobals.AREA_COUNT; i++)
             {
                 string fileName = AreaFileInfo.TryGetValue(i, out var info) ? info.FileName : "";
                 path = !string.IsNullOrEmpty(fileName) ? Path.Combine(Application.StartupPath, fileName) : "";
@@ -660,12 +660,12 @@ namespace LtmVew
             // two layouts × three themes
             for (int r = 0; r < 2; r++)
             {
-                for (int t = 0; t < 3; t++)
+                for (int t = 0; t < ClsGlobals.RKAIM; t++)
                 {
                     if (resRkas[r, t] == null)
                     {
                         var dict = new Dictionary<string, Image>();
-                        for (int i = 0; i < 11; i++)
+                        for (int i = 0; i < ClsGlobals.AREA_COUNT; i++)
                         {
                             string key = "img" + i;
                             // A missing theme image falls back to the theme-1 image of the same

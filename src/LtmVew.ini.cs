@@ -11,13 +11,13 @@ namespace LtmVew
     public class DisplayArea
     {
         public string Title;                     // area title (e.g. Shabat) 
-        public string[,] PAD = new string[3, 2];            // [theme][rot]
-        public string[,] TitleColorTR = new string[3, 2];
-        public string[,] ContentColorTR = new string[3, 2];
-        public string[,] RekaColorTR = new string[3, 2];
-        public string[,] TitleFontTR = new string[3, 2];
-        public string[,] ContentFontTR = new string[3, 2];
-        public string[,] ImageTR = new string[3, 2];
+        public string[,] PAD = new string[ClsGlobals.RKAIM, 2];            // [theme][rot]
+        public string[,] TitleColorTR = new string[ClsGlobals.RKAIM, 2];
+        public string[,] ContentColorTR = new string[ClsGlobals.RKAIM, 2];
+        public string[,] RekaColorTR = new string[ClsGlobals.RKAIM, 2];
+        public string[,] TitleFontTR = new string[ClsGlobals.RKAIM, 2];
+        public string[,] ContentFontTR = new string[ClsGlobals.RKAIM, 2];
+        public string[,] ImageTR = new string[ClsGlobals.RKAIM, 2];
 
     }
 
@@ -95,7 +95,7 @@ namespace LtmVew
         public bool Rotate;
         public int Themes = 0;
 
-        public DisplayArea[] Areas = new DisplayArea[11];
+        public DisplayArea[] Areas = new DisplayArea[ClsGlobals.AREA_COUNT];
 
         static readonly string iniPath = System.IO.Path.Combine(Application.StartupPath, "LtmVew.ini");
 
@@ -105,7 +105,7 @@ namespace LtmVew
         /// </summary>
         public void SetDefaults()
         {
-            for (int a = 0; a < 11; a++)
+            for (int a = 0; a < ClsGlobals.AREA_COUNT; a++)
             {
                 var area = new DisplayArea();
 
@@ -116,7 +116,7 @@ namespace LtmVew
                 // The outer counter walks the themes and the inner one the rotations, matching
                 // DisplayArea's [theme, rot] layout and the first two dimensions of the Defaults
                 // tables.
-                for (int t = 0; t < 3; t++)
+                for (int t = 0; t < ClsGlobals.RKAIM; t++)
                 {
                     for (int r = 0; r < 2; r++)
                     {
@@ -214,7 +214,7 @@ namespace LtmVew
                             // branch that follows.
                             int t = int.Parse(m.Groups[1].Value);
                             int r = int.Parse(m.Groups[2].Value);
-                            if (Areas[idx].PAD == null) Areas[idx].PAD = new string[3, 2];
+                            if (Areas[idx].PAD == null) Areas[idx].PAD = new string[ClsGlobals.RKAIM, 2];
                             
                             Areas[idx].PAD[t, r] = val;
                         }
@@ -223,7 +223,7 @@ namespace LtmVew
                             var m = System.Text.RegularExpressions.Regex.Match(suffix, @"^\.TitleColor\.T(\d+)\.R([01])$");
                             int t = int.Parse(m.Groups[1].Value);
                             int r = int.Parse(m.Groups[2].Value);
-                            if (Areas[idx].TitleColorTR == null) Areas[idx].TitleColorTR = new string[3, 2];
+                            if (Areas[idx].TitleColorTR == null) Areas[idx].TitleColorTR = new string[ClsGlobals.RKAIM, 2];
                             Areas[idx].TitleColorTR[t, r] = val;
                         }
                         else if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^\.ContentColor\.T(\d+)\.R([01])$"))
@@ -231,7 +231,7 @@ namespace LtmVew
                             var m = System.Text.RegularExpressions.Regex.Match(suffix, @"^\.ContentColor\.T(\d+)\.R([01])$");
                             int t = int.Parse(m.Groups[1].Value);
                             int r = int.Parse(m.Groups[2].Value);
-                            if (Areas[idx].ContentColorTR == null) Areas[idx].ContentColorTR = new string[3, 2];
+                            if (Areas[idx].ContentColorTR == null) Areas[idx].ContentColorTR = new string[ClsGlobals.RKAIM, 2];
                             Areas[idx].ContentColorTR[t, r] = val;
                         }
                         else if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^\.RekaColor\.T(\d+)\.R([01])$"))
@@ -239,7 +239,7 @@ namespace LtmVew
                             var m = System.Text.RegularExpressions.Regex.Match(suffix, @"^\.RekaColor\.T(\d+)\.R([01])$");
                             int t = int.Parse(m.Groups[1].Value);
                             int r = int.Parse(m.Groups[2].Value);
-                            if (Areas[idx].RekaColorTR == null) Areas[idx].RekaColorTR = new string[3, 2];
+                            if (Areas[idx].RekaColorTR == null) Areas[idx].RekaColorTR = new string[ClsGlobals.RKAIM, 2];
                             Areas[idx].RekaColorTR[t, r] = val;
                         }
                         else if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^\.TitleFont\.T(\d+)\.R([01])$"))
@@ -247,7 +247,7 @@ namespace LtmVew
                             var m = System.Text.RegularExpressions.Regex.Match(suffix, @"^\.TitleFont\.T(\d+)\.R([01])$");
                             int t = int.Parse(m.Groups[1].Value);
                             int r = int.Parse(m.Groups[2].Value);
-                            if (Areas[idx].TitleFontTR == null) Areas[idx].TitleFontTR = new string[3, 2];
+                            if (Areas[idx].TitleFontTR == null) Areas[idx].TitleFontTR = new string[ClsGlobals.RKAIM, 2];
                             Areas[idx].TitleFontTR[t, r] = val;
                         }
                         else if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^\.ContentFont\.T(\d+)\.R([01])$"))
@@ -255,7 +255,7 @@ namespace LtmVew
                             var m = System.Text.RegularExpressions.Regex.Match(suffix, @"^\.ContentFont\.T(\d+)\.R([01])$");
                             int t = int.Parse(m.Groups[1].Value);
                             int r = int.Parse(m.Groups[2].Value);
-                            if (Areas[idx].ContentFontTR == null) Areas[idx].ContentFontTR = new string[3, 2];
+                            if (Areas[idx].ContentFontTR == null) Areas[idx].ContentFontTR = new string[ClsGlobals.RKAIM, 2];
                             Areas[idx].ContentFontTR[t, r] = val;
                         }
                         else if (System.Text.RegularExpressions.Regex.IsMatch(suffix, @"^\.Image\.T(\d+)\.R([01])$"))
@@ -263,7 +263,7 @@ namespace LtmVew
                             var m = System.Text.RegularExpressions.Regex.Match(suffix, @"^\.Image\.T(\d+)\.R([01])$");
                             int t = int.Parse(m.Groups[1].Value);
                             int r = int.Parse(m.Groups[2].Value);
-                            if (Areas[idx].ImageTR == null) Areas[idx].ImageTR = new string[3, 2];
+                            if (Areas[idx].ImageTR == null) Areas[idx].ImageTR = new string[ClsGlobals.RKAIM, 2];
                             Areas[idx].ImageTR[t, r] = val;
                         }
                     }
@@ -289,10 +289,10 @@ namespace LtmVew
                 w.WriteLine("Themes=" + Themes.ToString());
                 w.WriteLine();
 
-                // 11 must match Areas.Length, Defaults.Titles.Length and the last dimension of
-                // every Defaults table. The validator requires a title line for each of these
-                // areas.
-                for (int a = 0; a < 11; a++)
+                // AREA_COUNT (11) must match Areas.Length, Defaults.Titles.Length and the last
+                // dimension of every Defaults table. The validator requires a title line for each
+                // of these areas.
+                for (int a = 0; a < ClsGlobals.AREA_COUNT; a++)
                 {
                     EnsureAreaExists(a);
                     // The title is written even when empty. "Area3=" then ends in '=', which the
@@ -308,7 +308,7 @@ namespace LtmVew
                     {
                         w.WriteLine($"; Area{a} – R{r} ({(r == 0 ? "Normal" : "Rotated")})");
 
-                        for (int t = 0; t < 3; t++)
+                        for (int t = 0; t < ClsGlobals.RKAIM; t++)
                         {
                             w.WriteLine($"; Themes-{t} ");
 
