@@ -104,8 +104,8 @@ namespace LtmVew
       // because the green block runs later.
       if(ShowRct) {
         var rct = new Rectangle(0, 0, paintRect.Width-1, paintRect.Height-1);
-        using(var Pen=new Pen(Color.Red, 2)) {
-          g.DrawRectangle(Pen, rct);
+        using(var pen=new Pen(Color.Red, 2)) {
+          g.DrawRectangle(pen, rct);
           using(var hatch=new HatchBrush(HatchStyle.DarkDownwardDiagonal, Color.FromArgb(128, Color.Red), Color.Transparent))
             g.FillRectangle(hatch, rct);
           DrawLineHandles(FindForm().ClientSize, rct, Color.PaleVioletRed, 4f, .12f, g);
@@ -113,12 +113,12 @@ namespace LtmVew
         }
       }
       if(ShowPad) {
-        using(var Pen=new Pen(Color.Green, 2)) {
+        using(var pen=new Pen(Color.Green, 2)) {
           int PadWidth = paintRect.Width-Padding.Horizontal-1, PadHeight=paintRect.Height-Padding.Vertical-1;
           // The padding outline is drawn only when the inner area is more than 1 px each way.
           if(PadWidth>1 && PadHeight>1) {
             var rect = new Rectangle(Padding.Left, Padding.Top, paintRect.Width-Padding.Horizontal, paintRect.Height-Padding.Vertical);
-            g.DrawRectangle(Pen, rect);
+            g.DrawRectangle(pen, rect);
             using(var hatch=new HatchBrush(HatchStyle.DarkDownwardDiagonal, Color.FromArgb(128, Color.Green), Color.Transparent))
               g.FillRectangle(hatch, rect);
             DrawLineHandles(FindForm().ClientSize, rect, Color.LightSeaGreen, 4f, .12f, g);

@@ -100,12 +100,12 @@ namespace LtmVew
                 CheckCursorIdle();
                 // Keeps the test box above the tiles, which InitDisplayControls removes and
                 // re-adds.
-                TLabel.BringToFront();
+                TestBox.BringToFront();
             };
             Rfrsh();
             timer.Start();
             ClsLicense.IsTrialExpired();
-            // Only controls already in Controls are hooked, so TLabel (added below) and tiles
+            // Only controls already in Controls are hooked, so TestBox (added below) and tiles
             // created later get no window-drag handlers from this call.
             SetDrg(this);
             MouseUp += FrmMain_MouseUp;
@@ -133,25 +133,25 @@ namespace LtmVew
                 // this to fit.
                 e.ToolTipSize = new Size(size.Width + 18, size.Height + 12);
             };
-            Controls.Add(TLabel);
+            Controls.Add(TestBox);
             // Sized from the form as it is now: 1/7 width and 1/10 height, centred. Example: a
             // 1400×1000 form gives a 200×100 box at (600,450).
-            TLabel.Width = Width / 7;
-            TLabel.Height = Height / 10;
-            TLabel.Left = (Width - TLabel.Width) / 2;
-            TLabel.Top = (Height - TLabel.Height) / 2;
-            TLabel.Text = "מידע בדיקות";
-            TLabel.Multiline = true;
-            TLabel.WordWrap = true;
-            TLabel.ScrollBars = ScrollBars.Vertical;
-            TLabel.TextAlign = HorizontalAlignment.Left;
-            TLabel.ReadOnly = true;
-            TLabel.BackColor = Color.LightCyan;
-            TLabel.ForeColor = Color.DarkBlue;
-            TLabel.Font = new("David", 13, FontStyle.Bold);
-            TLabel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            TLabel.RightToLeft = RightToLeft.Yes;
-            TLabel.Visible = false;
+            TestBox.Width = Width / 7;
+            TestBox.Height = Height / 10;
+            TestBox.Left = (Width - TestBox.Width) / 2;
+            TestBox.Top = (Height - TestBox.Height) / 2;
+            TestBox.Text = "מידע בדיקות";
+            TestBox.Multiline = true;
+            TestBox.WordWrap = true;
+            TestBox.ScrollBars = ScrollBars.Vertical;
+            TestBox.TextAlign = HorizontalAlignment.Left;
+            TestBox.ReadOnly = true;
+            TestBox.BackColor = Color.LightCyan;
+            TestBox.ForeColor = Color.DarkBlue;
+            TestBox.Font = new("David", 13, FontStyle.Bold);
+            TestBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            TestBox.RightToLeft = RightToLeft.Yes;
+            TestBox.Visible = false;
         }
 
         private void FrmMain_MouseUp(object? sender, MouseEventArgs e)
@@ -161,7 +161,7 @@ namespace LtmVew
             _winDragActive = false;
         }
 
-        private readonly System.Windows.Forms.TextBox TLabel = new();
+        private readonly System.Windows.Forms.TextBox TestBox = new();
         /// <summary>
         /// Ensures every default support file exists in the executable folder.
         /// Called from the Ctor after the app is installed.
