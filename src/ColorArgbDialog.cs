@@ -59,7 +59,6 @@ namespace LtmVew
             // Keeps the text rewrite from being committed back through TxtHex_TextChanged.
             _suppressHex = true;
             FromColor(c);
-            UpdateHexFromState();
             _suppressHex = false;
             RedrawAll();
         }
