@@ -424,7 +424,7 @@ namespace LtmVew
                 if (key.Equals("Themes", StringComparison.OrdinalIgnoreCase))
                 {
                     // Themes must be 0, 1 or 2, the theme index of every [theme, rotation] table.
-                    if (!int.TryParse(val, out int theme) || theme < 0 || theme > 2) { ErrorCountPP();/* invalid Themes */ }
+                    if (!int.TryParse(val, out int theme) || theme < 0 || theme >= ClsGlobals.RKAIM) { ErrorCountPP();/* invalid Themes */ }
                     continue;
                 }
 
