@@ -19,6 +19,7 @@ namespace LtmVew
             SetImgs();
             int theme = config.Themes;
             int rot = config.Rotate ? 1 : 0;
+            ContextMenuStrip?.Close();
             ContextMenuStrip = ClsMnu.Build(this);
             ContextMenuStrip.Opened += (s, e) => _menuOpen = true;
             ContextMenuStrip.Closed += (s, e) => _menuOpen = false;

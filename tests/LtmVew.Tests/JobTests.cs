@@ -197,7 +197,11 @@ public class JobTests
         Assert.Contains("PlaceTim=5", Prog.Ini);
         var place = Minutes(frm.Scrl[6].Text);
         Assert.NotEqual(before, place);
+        // A choice from a list closes the menu it was made in.
+        var menu = frm.ContextMenuStrip;
+        menu.Show(frm, new Point(10, 10));
         Combo(1).SelectedIndex = 1;
+        Assert.False(menu.Visible);
         Assert.Contains("DifTim=1", Prog.Ini);
         var summer = Minutes(frm.Scrl[6].Text);
         // Row 10 is the seasonal hour, a length that the offset leaves alone.
