@@ -60,8 +60,8 @@ namespace LtmVew
             if (!System.IO.File.Exists(src)) return;
 
             // The name has one-second resolution. Two backups with the same suffix in one second
-            // get the same name, and File.Copy with overwrite false then throws IOException. With
-            // suffix "reset": LtmVew.20251215-124512.reset.bak.ini.
+            // get the same name; the first one is kept. With suffix "reset":
+            // LtmVew.20251215-124512.reset.bak.ini.
             string ts = DateTime.Now.ToString("yyyyMMdd-HHmmss");
 
             // Optional suffix, e.g. "reset"
@@ -70,6 +70,7 @@ namespace LtmVew
                 $"LtmVew.{ts}{(string.IsNullOrEmpty(suffix) ? "" : "." + suffix)}.bak.ini"
             );
 
+            if (System.IO.File.Exists(dst)) return;
             System.IO.File.Copy(src, dst, overwrite: false);
         }
 

@@ -68,7 +68,8 @@ public class JobTests
 
         // A broken file, a theme past the three among them, is kept as a backup and replaced.
         string good = Prog.Ini;
-        foreach (var broken in new[] { good.Replace("Area3.TitleColor.T0.R0=FFA52A2A", "Area3.TitleColor.T0.R0=#A52A2A"), good.Replace("Themes=2", "Themes=3"), good + "Area0.PAD.T3.R0=1,1,1,1\n" })
+        var bad = new[] { good.Replace("Area3.TitleColor.T0.R0=FFA52A2A", "Area3.TitleColor.T0.R0=#A52A2A"), good.Replace("Themes=2", "Themes=3"), good + "Area0.PAD.T3.R0=1,1,1,1\n" };
+        foreach (var broken in bad)
         {
             foreach (var b in Directory.GetFiles(Prog.Dir, "*.bak.ini")) File.Delete(b);
             File.WriteAllText(InDir("LtmVew.ini"), broken);
@@ -79,6 +80,17 @@ public class JobTests
             Assert.Contains("Area3.TitleColor.T0.R0=FFA52A2A", Prog.Ini);
             Assert.Equal(broken, File.ReadAllText(Directory.GetFiles(Prog.Dir, "*.invalid.bak.ini").Single()));
         }
+
+        // The program started on a broken file stays up and keeps that file as its backup.
+        string dir = Path.Combine(Path.GetTempPath(), "LtmVewBroken");
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        Directory.CreateDirectory(dir);
+        File.Copy(InDir("LtmVew.exe"), Path.Combine(dir, "LtmVew.exe"));
+        File.WriteAllText(Path.Combine(dir, "LtmVew.ini"), bad[0]);
+        var run = Process.Start(new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, $"\"{Path.Combine(dir, "LtmVew.exe")}\"") { WorkingDirectory = dir, UseShellExecute = false });
+        try { Assert.False(run.WaitForExit(5000)); }
+        finally { if (!run.HasExited) run.Kill(); }
+        Assert.Contains(bad[0], Directory.GetFiles(dir, "*.invalid.bak.ini").Select(File.ReadAllText));
     }
 
     [Fact]
