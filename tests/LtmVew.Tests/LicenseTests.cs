@@ -26,5 +26,6 @@ public class LicenseTests
         Assert.Equal("רישוי", refused);
         Assert.Equal(ini, Prog.Ini);
         Assert.Empty(Directory.GetFiles(Prog.Dir, "*.bak.ini"));
+        ClsLicense.Reset();
     }
 }
