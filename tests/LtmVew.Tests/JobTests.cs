@@ -42,7 +42,13 @@ public class JobTests
         Assert.True(File.Exists(InDir("install.dat")));
 
         // The installed copy starts alone from its folder, as its shortcuts start it.
-        var run = Process.Start(new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, $"\"{exe}\"") { WorkingDirectory = installDir, UseShellExecute = false });
+        StaysUp(exe);
+    }
+
+    /// <summary>Starts this copy of the program in its own folder and finds it still running after 5 s.</summary>
+    static void StaysUp(string exe)
+    {
+        var run = Process.Start(new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, $"\"{exe}\"") { WorkingDirectory = Path.GetDirectoryName(exe), UseShellExecute = false });
         try { Assert.False(run.WaitForExit(5000)); }
         finally { if (!run.HasExited) run.Kill(); }
     }
@@ -87,9 +93,7 @@ public class JobTests
         Directory.CreateDirectory(dir);
         File.Copy(InDir("LtmVew.exe"), Path.Combine(dir, "LtmVew.exe"));
         File.WriteAllText(Path.Combine(dir, "LtmVew.ini"), bad[0]);
-        var run = Process.Start(new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName, $"\"{Path.Combine(dir, "LtmVew.exe")}\"") { WorkingDirectory = dir, UseShellExecute = false });
-        try { Assert.False(run.WaitForExit(5000)); }
-        finally { if (!run.HasExited) run.Kill(); }
+        StaysUp(Path.Combine(dir, "LtmVew.exe"));
         Assert.Contains(bad[0], Directory.GetFiles(dir, "*.invalid.bak.ini").Select(File.ReadAllText));
     }
 
